@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class Rec_Language : MonoBehaviour 
+{
+	
+	bool isset;
+	void Start () 
+	{
+	
+	}
+	
+	void Awake()
+	{
+	XcodeSDK.StartApp();
+	AndroidJavaClass jc = new AndroidJavaClass ("com.rr.plugins.MainActivity");
+	jc.CallStatic ("ToggleHideyBar");
+	}
+	
+	/// <summary>
+	/// Only the first language received is kept; later calls are ignored.
+	/// </summary>
+	void RecLanguage(string lang)
+	{
+		if(!isset)
+		{
+			MoreApp.get_language = lang;
+			isset = true;
+			print(MoreApp.get_language+"MoreApps  get_language");
+		}
+	}
+}
