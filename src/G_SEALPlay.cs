@@ -1,10 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public enum ELightStatus {
-	On,
-	Off
-};
 public class G_SEALPlay : MonoBehaviour
 {	
 	/// <summary>

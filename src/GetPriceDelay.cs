@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The store's price of the new animals, empty until the store answers.
+/// </summary>
+public class GetPriceDelay : MonoBehaviour {
+	public static string rec_price = string.Empty;
+}
