@@ -2,8 +2,10 @@
 // player's own services. Device values are plain settable fields for the host.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -150,10 +152,11 @@ namespace UnityEngine
 			return null;
 		}
 
-		/// <summary>A prefab file lists a component type a line; "Child/Path: Type" puts it on a child made on the way.</summary>
+		/// <summary>A prefab file lists a component type a line; "Child/Path: Type" puts it on a child made on the way; "member=value" words after the type set its serialized fields.</summary>
 		static GameObject Prefab(string[] lines, string name)
 		{
 			GameObject root = new GameObject(name, true);
+			List<Action> sets = new List<Action>();
 			foreach (string raw in lines)
 			{
 				string line = raw.Trim();
@@ -176,13 +179,32 @@ namespace UnityEngine
 					line = line.Substring(colon + 1).Trim();
 				}
 				if (line.Length == 0) continue;
-				Type t = Host.FindType(line);
+				string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+				Type t = Host.FindType(words[0]);
 				if (t == null) { Debug.LogError("prefab " + name + ": no component " + line); continue; }
-				Component c = (Component)Activator.CreateInstance(t);
-				c.m_go = go;
-				go.m_components.Add(c);
+				Component c = t == typeof(Transform) ? go.transform : (Component)Activator.CreateInstance(t);
+				if (c.m_go == null) { c.m_go = go; go.m_components.Add(c); }
+				foreach (string word in words.Skip(1)) sets.Add(() => Set(root, c, word));
 			}
+			foreach (Action set in sets) set();
 			return root;
+		}
+
+		/// <summary>A serialized value after the type, "member=value": a number, flag, word, x,y,z, or the path of an object of the prefab ("." its root) for a reference.</summary>
+		static void Set(GameObject root, Component c, string word)
+		{
+			string[] kv = word.Split(new[] { '=' }, 2);
+			MemberInfo m = c.GetType().GetMember(kv[0], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)[0];
+			Type type = m is FieldInfo ? ((FieldInfo)m).FieldType : ((PropertyInfo)m).PropertyType;
+			object v;
+			if (type == typeof(Vector3)) { float[] f = kv[1].Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray(); v = new Vector3(f[0], f[1], f[2]); }
+			else if (typeof(Object).IsAssignableFrom(type))
+			{
+				GameObject go = kv[1] == "." ? root : root.transform.Find(kv[1]).gameObject;
+				v = type == typeof(GameObject) ? (object)go : go.GetComponent(type);
+			}
+			else v = Convert.ChangeType(kv[1], type, CultureInfo.InvariantCulture);
+			if (m is FieldInfo) ((FieldInfo)m).SetValue(c, v); else ((PropertyInfo)m).SetValue(c, v, null);
 		}
 	}
 }
