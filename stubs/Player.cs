@@ -190,7 +190,7 @@ namespace UnityEngine
 			return root;
 		}
 
-		/// <summary>A serialized value after the type, "member=value": a number, flag, word, x,y,z, or the path of an object of the prefab ("." its root) for a reference.</summary>
+		/// <summary>A serialized value after the type, "member=value": a number, flag, word, x,y,z, or the path of a child of the prefab for a reference.</summary>
 		static void Set(GameObject root, Component c, string word)
 		{
 			string[] kv = word.Split(new[] { '=' }, 2);
@@ -200,7 +200,7 @@ namespace UnityEngine
 			if (type == typeof(Vector3)) { float[] f = kv[1].Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray(); v = new Vector3(f[0], f[1], f[2]); }
 			else if (typeof(Object).IsAssignableFrom(type))
 			{
-				GameObject go = kv[1] == "." ? root : root.transform.Find(kv[1]).gameObject;
+				GameObject go = root.transform.Find(kv[1]).gameObject;
 				v = type == typeof(GameObject) ? (object)go : go.GetComponent(type);
 			}
 			else v = Convert.ChangeType(kv[1], type, CultureInfo.InvariantCulture);
