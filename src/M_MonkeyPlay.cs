@@ -226,10 +226,10 @@ public class M_MonkeyPlay : MonoBehaviour
 
         if (!J_MENU_Control.isautoplay)
         {
-            PlayMonkeyIdle();
 
             if (s_estatusLight == ELightStatus.On)
             {
+                PlayMonkeyIdle();
                 // Only every third light-on entry plays the short unexpected idle. The counter
                 // goes 0 to 1, 1 to 2, then plays and resets to 0.
                 if (M_AniPlayed >= 2)
