@@ -118,13 +118,14 @@ public class LanguageTests
 		Assert.False(GameObject.Find("LANG_ARROW_arrow").collider.enabled);
 		Assert.Equal(Camera.main.transform, GameObject.Find("BGCollider(Clone)").transform.parent);
 		Input.FeedKey(KeyCode.P);
+		Host.Step();
+		Assert.Equal(1, Camera.main.transform.childCount);
 		Host.Run(2.2f);
 		Assert.Equal(new[] { "scene LangSetting", "scene Menu" }, Host.Records.ToArray());
 		Assert.Empty(Host.Errors);
 	}
 
-	[Fact]
-	public void BackToMenuArrowLeavesOnce()
+	static void BuildBackToMenu()
 	{
 		Game.Reset();
 		Host.RegisterScene("Menu", () => { });
@@ -135,10 +136,24 @@ public class LanguageTests
 		Game.Object("DarkObj", typeof(MeshRenderer), typeof(H_UI_DarkObj));
 		Game.Object("Back", typeof(backToMenu));
 		Host.Step();
+	}
+
+	[Fact]
+	public void BackToMenuLeavesOnceByArrowOrKey()
+	{
+		BuildBackToMenu();
 		Game.Touch(GameObject.Find("LANG_ARROW_arrow"));
 		Assert.False(GameObject.Find("LANG_ARROW_arrow_active").collider.enabled);
 		Input.FeedKey(KeyCode.Escape);
+		Host.Step();
+		Assert.Equal(1, Camera.main.transform.childCount);
 		Host.Run(2.2f);
+		Assert.Equal(new[] { "scene Menu" }, Host.Records.ToArray());
+		BuildBackToMenu();
+		Input.FeedKey(KeyCode.P);
+		Host.Run(2.08f);
+		Assert.Equal(1f, GameObject.Find("DarkObj").renderer.material.color.a);
+		Host.Run(0.06f);
 		Assert.Equal(new[] { "scene Menu" }, Host.Records.ToArray());
 		Assert.Empty(Host.Errors);
 	}
