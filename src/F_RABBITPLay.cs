@@ -134,9 +134,7 @@ public class F_RABBITPlay : MonoBehaviour {
 	{
 		if (AniNum.Count > 0){	//如果AniNum有数据的情况下才调用播放动画
 			playAnimation(AniName[playcount]);	//代码修改动画播放
-			// nameAnim holds the last tapped name here, not the autoplay step, so this only
-			// matches that literal string.
-			if(nameAnim == "tap2_rocket 0")	{
+			if(AniName[playcount] == "tap2_rocket 0")	{
 				m_goFirework.SetActive(true);
 				m_goFire.SetActive(true);
 			}

@@ -9,4 +9,60 @@ public class I_Intro_SceneSelection : MonoBehaviour {
 	public static int Scenenum = 0;
 	public static bool Isdeviceback = true;
 	public static bool Ispause = false;
+
+	// Auto-play: the scenes of I_Intro_PanEvent.newnum's numbers, and the stop button shown in
+	// StopAutoPlayPos. The pause panel, opened during auto-play, hands back to the resumes below.
+	static string[] s_sceneNames = {"", "Bear", "Snake", "Elephant", "Flea", "Lion", "Rabbit", "Seal", "Monkey", "Pig", "Fish"};
+	GameObject m_goStop;
+
+	// Sent by FadeOutSkipIntro: the first animal of newnum is taken, and loaded 2 s later.
+	void AutoPlayScene(){
+		Scenenum = I_Intro_PanEvent.newnum[0];
+		GameObject.Find("Deletescene").SendMessage("DeleteLoaded");
+		Invoke("AutoPlayAnimal", 2f);
+	}
+	// Nothing loads once auto-play is stopped. Clearing first ends the intro's pass, so back in
+	// Setting AutoPlay takes the next number and a pause resumes through ResumeAutoplaySecond.
+	void AutoPlayAnimal(){
+		if(!J_MENU_Control.isautoplay){
+			return;
+		}
+		I_Intro_PanEvent.first = false;
+		Application.LoadLevelAsync(s_sceneNames[Scenenum]);
+	}
+	// The localized Stop_Root, English when the language has none.
+	void ShowStopButton(){
+		Object objStop = Resources.Load("Prefabs/" + J_MENUPlay.getLangWords().ToUpper() + "_Stop_Root");
+		if(objStop == null){
+			objStop = Resources.Load("Prefabs/EN_Stop_Root");
+		}
+		m_goStop = (GameObject)Instantiate(objStop);
+		m_goStop.transform.parent = GameObject.Find("StopAutoPlayPos").transform;
+		m_goStop.transform.localPosition = Vector3.zero;
+	}
+	// Stopped in Setting: the houses take taps again.
+	void OpenCollider(){
+		GameObject.Find("TouchArea").transform.GetChild(0).gameObject.SetActive(true);
+	}
+	// Stopped before the intro's end: the skip button comes back, the reverse of its FadeOut.
+	void ShowSkipButton(){
+		GameObject goSkip = GameObject.Find("SkipButtonMessage");
+		goSkip.collider.enabled = true;
+		iTween.FadeTo(goSkip.GetComponent<I_Intro_SkipButton>().button, iTween.Hash("alpha", 1f, "time", 1f, "easetype", iTween.EaseType.linear));
+	}
+	// Stopped after the intro's end: the first animal is not loaded.
+	void CancelFitstIntroFunction(){
+		CancelInvoke("AutoPlayAnimal");
+	}
+	// Resumed while the intro's first animal waits.
+	void ResumeAutoPlay(){
+		Invoke("AutoPlayAnimal", 2f);
+	}
+	// Resumed: the stop button shows and takes taps again.
+	void ReopenPauseStopBtn(){
+		if(m_goStop){
+			m_goStop.SetActive(true);
+			m_goStop.collider.enabled = true;
+		}
+	}
 }
