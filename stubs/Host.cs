@@ -75,6 +75,9 @@ namespace UnityEngine
 			EndFrame();
 		}
 
+		/// <summary>The app goes to the background (true) or comes back (false): every running script hears OnApplicationPause.</summary>
+		public static void Pause(bool paused) { foreach (MonoBehaviour mb in Live()) if (Runs(mb)) Call(mb, "OnApplicationPause", paused); }
+
 		/// <summary>Steps frames for the given number of seconds.</summary>
 		public static void Run(float seconds, float dt = 0.02f)
 		{

@@ -25,7 +25,8 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return s_down.Contains(button); }
 		public static bool GetMouseButtonUp(int button) { return s_up.Contains(button); }
 		public static bool GetMouseButton(int button) { return s_held.Contains(button); }
-		public static bool GetKeyDown(KeyCode key) { return s_keys.Contains(key); }
+		/// <summary>Mouse0/Mouse1 are the mouse buttons, as in Unity.</summary>
+		public static bool GetKeyDown(KeyCode key) { return s_keys.Contains(key) || (key == KeyCode.Mouse0 && s_down.Contains(0)) || (key == KeyCode.Mouse1 && s_down.Contains(1)); }
 		public static int touchCount { get { return s_touches.Count; } }
 		public static Touch GetTouch(int index) { return s_touches[index]; }
 

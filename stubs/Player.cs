@@ -25,7 +25,9 @@ namespace UnityEngine
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static string dataPath = AppDomain.CurrentDomain.BaseDirectory;
-		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "player-data");
+		static string s_persistentDataPath = Path.Combine(Path.GetTempPath(), "player-data");
+		/// <summary>The player's data folder; like a device's, it exists once asked for.</summary>
+		public static string persistentDataPath { get { Directory.CreateDirectory(s_persistentDataPath); return s_persistentDataPath; } set { s_persistentDataPath = value; } }
 
 		public static void LoadLevel(string name) { Queue(name, false); }
 		public static void LoadLevelAdditive(string name) { Queue(name, true); }
