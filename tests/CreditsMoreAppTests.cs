@@ -127,6 +127,7 @@ public class CreditsMoreAppTests
 		Game.Camera();
 		Game.Object("Main_menu", typeof(AudioSource), typeof(J_MENU_Control));
 		Game.Object("goUITap", typeof(AudioSource), typeof(UITap));
+		Game.Object("setupBGMusic", typeof(setupBGMusic)).GetComponent<setupBGMusic>().m_prefebMusic = Game.Prefab("BGMusic", "AudioSource");
 		GameObject panel = Game.Object("panel");
 		panel.transform.localPosition = new Vector3(0, -3, 0);
 		Game.Box("appimg", new Vector3(0, -3, 0)).transform.parent = panel.transform;
@@ -153,11 +154,17 @@ public class CreditsMoreAppTests
 		Host.Step();
 		Assert.Equal(120, Shown().width);
 		Assert.Equal(90, Shown().height);
-		File.WriteAllBytes(Path.Combine(Application.persistentDataPath, "image.jpg"), Jpeg(300, 200));
+		Assert.False(Game.Saw("audio Music: (no clip)"));
+
+		// In the macOS editor the pictures come from the data folder and the music starts.
+		Application.platform = RuntimePlatform.OSXEditor;
+		Application.dataPath = Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "data")).FullName;
+		File.WriteAllBytes(Path.Combine(Application.dataPath, "image.jpg"), Jpeg(300, 200));
 		Host.LoadScene("Menu", false);
 		Host.Step();
 		Assert.Equal(300, Shown().width);
 		Assert.Equal(200, Shown().height);
+		Assert.True(Game.Saw("audio Music: (no clip)"));
 		Assert.Empty(Host.Errors);
 	}
 

@@ -75,4 +75,13 @@ static class Game
 	}
 
 	public static bool Saw(string record) { return Host.Records.Contains(record); }
+
+	/// <summary>A prefab asset such as a scene's field holds: a placeholder listing its components, in a Resources folder of the test.</summary>
+	public static GameObject Prefab(string name, string components)
+	{
+		string dir = Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "assets")).FullName;
+		File.WriteAllText(Path.Combine(dir, name + ".prefab"), components);
+		if (!Host.ResourceFolders.Contains(dir)) Host.ResourceFolders.Add(dir);
+		return (GameObject)Resources.Load(name);
+	}
 }

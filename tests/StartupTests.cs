@@ -133,15 +133,12 @@ public class StartupTests
 	public void MenuMusicTapSoundAndFades()
 	{
 		Game.Reset();
-		string assets = Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "assets")).FullName;
-		File.WriteAllText(Path.Combine(assets, "BGMusic.prefab"), "AudioSource");
-		Host.ResourceFolders.Add(assets);
 		Screen.SetResolution(1136, 640, true);
 		Host.RegisterScene("Menu", () =>
 		{
 			Game.Camera();
 			Game.Object("Main_menu", typeof(AudioSource), typeof(J_MENU_Control), typeof(J_MENU_ScreenState));
-			Game.Object("setupBGMusic", typeof(setupBGMusic)).GetComponent<setupBGMusic>().m_prefebMusic = (GameObject)Resources.Load("BGMusic");
+			Game.Object("setupBGMusic", typeof(setupBGMusic)).GetComponent<setupBGMusic>().m_prefebMusic = Game.Prefab("BGMusic", "AudioSource");
 			Game.Object("goUITap", typeof(AudioSource), typeof(UITap));
 			Game.Box("star", new Vector3(-2, 0, 0)).tag = "SoundUI";
 			Game.Box("sky", new Vector3(2, 0, 0));
