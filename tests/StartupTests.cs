@@ -53,7 +53,7 @@ public class StartupTests
 		Assert.Equal("Menu", Application.loadedLevelName);
 		Assert.False(Game.Saw("movie logo.mp4"));
 
-		// A main obb that can't be read: the error is printed and the menu never comes.
+		// A '#' in the main obb's name breaks its file:// address: WWW fails, the error is printed, no menu.
 		Game.Reset();
 		List<string> printed = new List<string>();
 		Host.Log = printed.Add;
