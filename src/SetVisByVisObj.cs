@@ -12,13 +12,13 @@ public class SetVisByVisObj : MonoBehaviour
 
 	void Awake()
 	{
-		// Replace returns the name unchanged when the suffix is absent.
+		// Replace returns the name unchanged when the suffix is absent; finding this object itself then tries the next suffix.
 		target = GameObject.Find(this.gameObject.name.Replace("_VIS", string.Empty));
-		if(!target)
+		if(!target || target == gameObject)
 		{
 			target = GameObject.Find(this.gameObject.name.Replace("_Vis",string.Empty));
 		}
-		if(!target)
+		if(!target || target == gameObject)
 		{
 			target = GameObject.Find(this.gameObject.name.Replace("_vis",string.Empty));
 		}
