@@ -279,12 +279,11 @@ public class C_ELEPHANTPlay : MonoBehaviour {
 		if (s_estatusLight == ELightStatus.On) {
 			turnoffLight ();
 			GameObject.Find ("goLight").collider.enabled = false;
-			// In the light-off branch nameAnim stays as whatever it was set to before, so a
-			// leftover value can be played again.
 			nameAnim =  "startSleep";
 			s_estatusLight = ELightStatus.Off;
 		CancelAutoFunction ();
 		} else if (s_estatusLight == ELightStatus.Off) {
+			nameAnim = string.Empty;
 		}	
 
 		if (nameAnim != string.Empty) {
