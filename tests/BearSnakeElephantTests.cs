@@ -4,9 +4,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class BearSnakeElephantTests
+public class BearSnakeElephantTests : IDisposable
 {
-	static readonly string s_data = Path.Combine(Path.GetTempPath(), "game-tests", "bse-data");
+	static readonly string s_data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+	public void Dispose() { Host.ResourceFolders.Remove(s_data); }
 
 	static GameObject Obj(string name, float x = 0, float y = 0, string tag = "Untagged", params Type[] types)
 	{
@@ -122,6 +123,7 @@ public class BearSnakeElephantTests
 		GameObject bear = Load("Bear");
 		GameObject balloon = GameObject.Find("balloon"), star = GameObject.Find("BearChristmasHat_bright_bulb_on");
 		bool lit = star.renderer.enabled;
+		Assert.True(bear.GetComponents<AudioSource>()[1].isPlaying && Game.Saw("audio Bear_fbxExport: clip_bg"));
 		Host.Run(1.1f);
 		Assert.NotEqual(lit, star.renderer.enabled);
 		Tap("goBear");
@@ -139,7 +141,9 @@ public class BearSnakeElephantTests
 		bear.SendMessage("animPlaying", "Blowed");
 		Assert.Equal("bear_dark", Texture());
 		Assert.False(star.activeSelf);
-		Host.Run(3.1f);
+		Host.Run(2.9f);
+		Assert.False(Saw("audio Bear_fbxExport: Bear_"));
+		Host.Run(0.2f);
 		Assert.True(Game.Saw("audio Bear_fbxExport: Bear_" + J_MENUPlay.getLangSays()));
 		Tap("goBack");
 		GoesToSetting();
@@ -227,11 +231,13 @@ public class BearSnakeElephantTests
 		Event(elephant, "sleepLoop"); Event(elephant, "sleepLoop");
 		Assert.False(Game.Saw("anim Elephant_ElephantAni_export: startMosquito"));
 		Event(elephant, "sleepLoop");
+		Assert.Equal("startMosquito", elephant.GetComponent<Animator>().currentState);
 		elephant.SendMessage("animBegin", "startMosquito");
 		GameObject alive = GameObject.Find("mosquito_alive");
 		Tap("mosquito_alive");
 		Assert.Equal(alive.transform.position, GameObject.Find("mosquito_dead").transform.position);
-		Event(elephant, "endMosquito");
+		Assert.Equal("endMosquito", elephant.GetComponent<Animator>().currentState);
+		elephant.SendMessage("animBegin", "endMosquito");
 		Assert.False(alive.activeInHierarchy);
 		elephant.SendMessage("animEnd", "endMosquito");
 		Assert.Null(GameObject.Find("mosquito_dead"));
