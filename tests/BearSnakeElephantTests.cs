@@ -50,7 +50,7 @@ public class BearSnakeElephantTests : IDisposable
 
 	static void Bear()
 	{
-		GameObject bear = Animal("Bear", "Bear_fbxExport", typeof(A_BEARPlay), typeof(A_BEARAudio));
+		Animal("Bear", "Bear_fbxExport", typeof(A_BEARPlay), typeof(A_BEARAudio));
 		Box("goBear", -2); Box("goBalloon", 0);
 		foreach (string n in new[] { "Bear:BalloonTurquois_balloonTurquois", "Bear:BalloonTurquois_balloonTurquoisLace", "Bear:CandleParent", "Bear_popstring", "wagon_new:wagon_wagon_bright_OutsideB" }) Obj(n);
 		Obj("BearChristmasHat_bright_bulb_on", 0, 0, "Untagged", typeof(MeshRenderer));
