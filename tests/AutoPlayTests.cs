@@ -23,6 +23,8 @@ public class AutoPlayTests
 			Game.Object("Deletescene", typeof(DeleteAnimalScene));
 			Game.Object("StopAutoPlayPos").transform.position = new Vector3(-3, 3, 0);
 			Game.Box("buttonInSetting", new Vector3(3, 3, 0)).AddComponent<MeshRenderer>();
+			Game.Object("CenterPosInSetting");
+			Game.Object("DarkObjForSetting", typeof(MeshRenderer), typeof(H_UI_DarkObj));
 			GameObject goHouses = Game.Box("houses", Vector3.zero);
 			goHouses.transform.parent = Game.Object("TouchArea").transform;
 			goHouses.SetActive(false);
@@ -172,5 +174,30 @@ public class AutoPlayTests
 			Assert.Equal(wait < 3 ? 2 : 1, I_Intro_PanEvent.newnum.Count);
 			Assert.Empty(Host.Errors);
 		}
+	}
+
+	[Fact]
+	public void PauseInSettingHoldsAutoPlayUntilItResumes()
+	{
+		Game.Reset();
+		Scenes();
+		J_MENU_Control.isautoplay = I_Intro_SceneSelection.IsSetting = true;
+		I_Intro_PanEvent.newnum.AddRange(new[] { 5, 6 });
+		Host.LoadScene("Setting", false);
+		Host.Run(1f);
+		Game.Touch(GameObject.Find("buttonInSetting"));
+		GameObject goStop = StopIn("StopAutoPlayPos");
+		Assert.False(goStop.activeSelf);
+		Host.Run(6f);
+		Assert.Equal("Setting", Application.loadedLevelName);
+		Assert.Equal(2, I_Intro_PanEvent.newnum.Count);
+
+		Input.FeedKey(KeyCode.Escape);
+		Host.Run(1.1f);
+		Assert.True(goStop.activeSelf);
+		Host.Run(4.2f);
+		Assert.Equal("Lion", Application.loadedLevelName);
+		Assert.Equal(new[] { 6 }, I_Intro_PanEvent.newnum);
+		Assert.Empty(Host.Errors);
 	}
 }

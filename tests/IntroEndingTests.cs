@@ -163,6 +163,21 @@ public class IntroEndingTests
 		Assert.Empty(Host.Errors);
 	}
 
+	[Fact]
+	public void WithThePurchaseTheEndingWaitsForAllTenLights()
+	{
+		PurchaseTests.Buy();
+		LightsOff(true);
+		M_MonkeyPlay.s_estatusLight = ELightStatus.On;
+		Load("Setting");
+		Host.Run(1);
+		Assert.False(I_Intro_OpenCollider.isendding);
+		M_MonkeyPlay.s_estatusLight = ELightStatus.Off;
+		Load("Setting");
+		Assert.True(I_Intro_OpenCollider.isendding);
+		Assert.Empty(Host.Errors);
+	}
+
 	static GameObject OpenPause()
 	{
 		Game.Reset();

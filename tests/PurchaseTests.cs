@@ -45,6 +45,15 @@ public class PurchaseTests
 		Host.Run(0.2f);
 	}
 
+	/// <summary>The new animals bought on the store, paid by the test's own call.</summary>
+	internal static void Buy()
+	{
+		Open("en", "$1.99");
+		BillingService.Pay(OpenIABPlugin.s_productId);
+		Game.Touch(s_buy);
+		Host.Step();
+	}
+
 	static Collider Wall() { return Camera.main.transform.GetChild(0).collider; }
 	static bool ButtonsShown() { return s_buy.activeSelf && s_reload.activeSelf && s_iap.tm.renderer.enabled; }
 	static bool ButtonsHidden() { return !s_buy.activeSelf && !s_reload.activeSelf && !s_iap.tm.renderer.enabled; }
