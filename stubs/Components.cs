@@ -175,7 +175,6 @@ namespace UnityEngine
 			get { if (m_instance == null) m_instance = new Material(m_shared) { name = m_shared.name + " (Instance)" }; return m_instance; }
 			set { m_instance = value; }
 		}
-		public Material[] materials { get { return new[] { material }; } }
 		internal override Component CloneComponent()
 		{
 			Renderer r = (Renderer)base.CloneComponent();
@@ -184,7 +183,6 @@ namespace UnityEngine
 		}
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
 
 	public class TextMesh : Component
 	{
@@ -196,7 +194,6 @@ namespace UnityEngine
 		public struct Particle
 		{
 			public Vector3 position, velocity;
-			public float lifetime;
 		}
 		public bool playOnAwake = true;
 		Particle[] m_particles = new Particle[0];
@@ -211,8 +208,6 @@ namespace UnityEngine
 		{
 			m_particles = particles.Take(size).ToArray();
 		}
-		public void Play() { }
-		public void Stop() { }
 	}
 
 	public class AudioClip : Object
@@ -223,7 +218,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool loop, mute;
+		public bool loop;
 		public float volume = 1, pitch = 1;
 		float m_endsAt = -1;
 		public bool isPlaying { get { return m_endsAt >= 0 && (loop || Time.time < m_endsAt); } }
@@ -232,9 +227,6 @@ namespace UnityEngine
 			m_endsAt = Time.time + (clip == null ? 0 : Math.Max(clip.length, Time.deltaTime + 1e-4f));
 			Host.Trace("audio " + name + ": " + (clip == null ? "(no clip)" : clip.name));
 		}
-		public void Stop() { m_endsAt = -1; }
-		public void Pause() { m_endsAt = -1; }
-		public void PlayOneShot(AudioClip c) { Host.Trace("audio " + name + ": " + (c == null ? "(no clip)" : c.name)); }
 	}
 
 	public struct AnimatorStateInfo
@@ -248,7 +240,6 @@ namespace UnityEngine
 	{
 		string m_state = "";
 		readonly Dictionary<string, int> m_ints = new Dictionary<string, int>();
-		public float speed = 1;
 		public string currentState { get { return m_state; } }
 		public void Play(string stateName) { Play(stateName, -1); }
 		public void Play(string stateName, int layer)

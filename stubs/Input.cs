@@ -5,11 +5,10 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None, A, B, F, P, Escape, Pause, Home, Menu, F1, Mouse0, Mouse1, Space, Return }
+	public enum KeyCode { None, A, P, Escape, Pause, F1, Mouse0 }
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
@@ -17,32 +16,31 @@ namespace UnityEngine
 	public static class Input
 	{
 		static Vector3 s_mousePosition;
-		static readonly HashSet<int> s_down = new HashSet<int>(), s_up = new HashSet<int>(), s_held = new HashSet<int>();
+		static readonly HashSet<int> s_down = new HashSet<int>(), s_up = new HashSet<int>();
 		static readonly HashSet<KeyCode> s_keys = new HashSet<KeyCode>();
 		static readonly List<Touch> s_touches = new List<Touch>();
 
 		public static Vector3 mousePosition { get { return s_mousePosition; } }
 		public static bool GetMouseButtonDown(int button) { return s_down.Contains(button); }
 		public static bool GetMouseButtonUp(int button) { return s_up.Contains(button); }
-		public static bool GetMouseButton(int button) { return s_held.Contains(button); }
-		/// <summary>Mouse0/Mouse1 are the mouse buttons, as in Unity.</summary>
-		public static bool GetKeyDown(KeyCode key) { return s_keys.Contains(key) || (key == KeyCode.Mouse0 && s_down.Contains(0)) || (key == KeyCode.Mouse1 && s_down.Contains(1)); }
+		/// <summary>Mouse0 is the left mouse button, as in Unity.</summary>
+		public static bool GetKeyDown(KeyCode key) { return s_keys.Contains(key) || (key == KeyCode.Mouse0 && s_down.Contains(0)); }
 		public static int touchCount { get { return s_touches.Count; } }
 		public static Touch GetTouch(int index) { return s_touches[index]; }
 
 		/// <summary>Host: the mouse button goes down at a screen point in the next frame.</summary>
-		public static void FeedMouseDown(Vector3 position, int button = 0) { s_mousePosition = position; s_down.Add(button); s_held.Add(button); }
+		public static void FeedMouseDown(Vector3 position, int button = 0) { s_mousePosition = position; s_down.Add(button); }
 		/// <summary>Host: the mouse button comes up at a screen point in the next frame.</summary>
-		public static void FeedMouseUp(Vector3 position, int button = 0) { s_mousePosition = position; s_up.Add(button); s_held.Remove(button); }
+		public static void FeedMouseUp(Vector3 position, int button = 0) { s_mousePosition = position; s_up.Add(button); }
 		/// <summary>Host: a key is pressed in the next frame.</summary>
 		public static void FeedKey(KeyCode key) { s_keys.Add(key); }
 		/// <summary>Host: a touch in the given phase at a screen point in the next frame.</summary>
 		public static void FeedTouch(TouchPhase phase, Vector3 position)
 		{
-			s_touches.Add(new Touch { fingerId = s_touches.Count, phase = phase, position = new Vector2(position.x, position.y) });
+			s_touches.Add(new Touch { phase = phase, position = new Vector2(position.x, position.y) });
 		}
 
 		internal static void EndFrame() { s_down.Clear(); s_up.Clear(); s_keys.Clear(); s_touches.Clear(); }
-		internal static void Clear() { EndFrame(); s_held.Clear(); s_mousePosition = Vector3.zero; }
+		internal static void Clear() { EndFrame(); s_mousePosition = Vector3.zero; }
 	}
 }

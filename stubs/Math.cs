@@ -34,8 +34,6 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Vector3 && this == (Vector3)o; }
 		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 		public override string ToString() { return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ", " + z.ToString("F1") + ")"; }
 	}
 
@@ -62,29 +60,6 @@ namespace UnityEngine
 			float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
 			return n == 0 ? identity : new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
 		}
-		/// <summary>Z, then X, then Y, in degrees, as Unity applies them.</summary>
-		public static Quaternion Euler(float x, float y, float z)
-		{
-			return Axis(0, 1, 0, y) * Axis(1, 0, 0, x) * Axis(0, 0, 1, z);
-		}
-		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
-		static Quaternion Axis(float ax, float ay, float az, float degrees)
-		{
-			float h = degrees * Mathf.Deg2Rad / 2, s = (float)Math.Sin(h);
-			return new Quaternion(ax * s, ay * s, az * s, (float)Math.Cos(h));
-		}
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				float sx = 2 * (w * x - y * z);
-				float ex = Math.Abs(sx) >= 1 ? (float)(Math.Sign(sx) * Math.PI / 2) : (float)Math.Asin(sx);
-				float ey = (float)Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y));
-				float ez = (float)Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z));
-				Func<float, float> deg = r => (r * Mathf.Rad2Deg + 360f) % 360f;
-				return new Vector3(deg(ex), deg(ey), deg(ez));
-			}
-		}
 	}
 
 	public struct Color
@@ -94,7 +69,6 @@ namespace UnityEngine
 		public Color(float r, float g, float b) : this(r, g, b, 1) { }
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color black { get { return new Color(0, 0, 0, 1); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 		public static bool operator ==(Color a, Color b) { return Math.Abs(a.r - b.r) + Math.Abs(a.g - b.g) + Math.Abs(a.b - b.b) + Math.Abs(a.a - b.a) < 1e-4f; }
 		public static bool operator !=(Color a, Color b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Color && this == (Color)o; }
@@ -109,9 +83,7 @@ namespace UnityEngine
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Clamp01(float f) { return f < 0 ? 0 : f > 1 ? 1 : f; }
-		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 	}
 
 	public static class Random
@@ -122,6 +94,5 @@ namespace UnityEngine
 		public static int Range(int min, int max) { return max <= min ? min : s_random.Next(min, max); }
 		/// <summary>A float from min to max, both included.</summary>
 		public static float Range(float min, float max) { return min + (float)s_random.NextDouble() * (max - min); }
-		public static float value { get { return (float)s_random.NextDouble(); } }
 	}
 }

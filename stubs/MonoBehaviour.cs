@@ -53,8 +53,6 @@ namespace UnityEngine
 			Host.Advance(this, r);
 			return r.handle;
 		}
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine((IEnumerator)Host.CallReturn(this, methodName, null)); }
-		public void StopAllCoroutines() { m_routines.Clear(); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}

@@ -35,7 +35,6 @@ namespace UnityEngine
 			if (t != null) { t.position = position; t.rotation = rotation; }
 			return o;
 		}
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
 		static Object Clone(Object original, Transform parent)
 		{
@@ -78,7 +77,6 @@ namespace UnityEngine
 		internal bool m_keep, m_asset;
 		bool m_active = true;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
@@ -103,14 +101,12 @@ namespace UnityEngine
 			m_active = value;
 			if (value && activeInHierarchy) Host.AwakeTree(this);
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public Component AddComponent(Type t)
 		{
 			Component c = (Component)Activator.CreateInstance(t);
 			c.m_go = this;
 			m_components.Add(c);
-			if (t == typeof(BoxCollider) || t.IsSubclassOf(typeof(Collider)) || t == typeof(Camera)) { }
 			if (c is MonoBehaviour && activeInHierarchy) Host.Awake((MonoBehaviour)c);
 			return c;
 		}
@@ -123,7 +119,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-		public Component GetComponent(string type) { Type t = Host.FindType(type); return t == null ? null : GetComponent(t); }
 		public Component[] GetComponents(Type t) { return m_components.Where(c => !c.m_destroyed && t.IsInstanceOfType(c)).ToArray(); }
 		public T[] GetComponents<T>() where T : Component { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
 		public Component GetComponentInChildren(Type t)
@@ -165,7 +160,6 @@ namespace UnityEngine
 		{
 			return s_all.Where(go => go.activeInHierarchy && go.tag == tag).ToArray();
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
@@ -178,16 +172,13 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
 		}
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
+		public void SendMessageUpwards(string methodName)
 		{
 			bool received = false;
 			for (Transform t = transform; t != null; t = t.parent)
 				foreach (Component c in t.gameObject.m_components.ToArray())
-					if (c is MonoBehaviour && !c.m_destroyed) received |= Host.Call((MonoBehaviour)c, methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver)
+					if (c is MonoBehaviour && !c.m_destroyed) received |= Host.Call((MonoBehaviour)c, methodName, null);
+			if (!received)
 				Debug.LogError("SendMessageUpwards " + methodName + " has no receiver! (" + name + ")");
 		}
 
@@ -209,7 +200,7 @@ namespace UnityEngine
 		}
 		GameObject CopyTree(Transform parent, Dictionary<Object, Object> map)
 		{
-			GameObject copy = new GameObject(name) { tag = tag, layer = layer, m_active = m_active };
+			GameObject copy = new GameObject(name) { tag = tag, m_active = m_active };
 			map[this] = copy;
 			map[transform] = copy.transform;
 			Transform ct = copy.transform, t = transform;
@@ -264,23 +255,14 @@ namespace UnityEngine
 			m_go.m_components.Remove(this);
 		}
 
-		public Component GetComponent(Type t) { return m_go.GetComponent(t); }
 		public T GetComponent<T>() where T : Component { return m_go.GetComponent<T>(); }
-		public Component GetComponent(string type) { return m_go.GetComponent(type); }
 		public T[] GetComponents<T>() where T : Component { return m_go.GetComponents<T>(); }
-		public Component GetComponentInChildren(Type t) { return m_go.GetComponentInChildren(t); }
 		public T GetComponentInChildren<T>() where T : Component { return m_go.GetComponentInChildren<T>(); }
-		public Component[] GetComponentsInChildren(Type t) { return m_go.GetComponentsInChildren(t); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return m_go.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return m_go.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName) { m_go.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { m_go.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { m_go.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_go.SendMessage(methodName, value, options); }
-		public void SendMessageUpwards(string methodName) { m_go.SendMessageUpwards(methodName); }
-		public void SendMessageUpwards(string methodName, object value) { m_go.SendMessageUpwards(methodName, value); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { m_go.SendMessageUpwards(methodName, options); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { m_go.SendMessageUpwards(methodName, value, options); }
 
 		public AudioSource audio { get { return m_go.audio; } }
 		public Renderer renderer { get { return m_go.renderer; } }

@@ -18,7 +18,6 @@ namespace UnityEngine
 		internal bool m_additive;
 		public bool allowSceneActivation = true;
 		public bool isDone;
-		public float progress { get { return isDone ? 1f : 0.9f; } }
 	}
 
 	public static class Application
@@ -62,7 +61,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Host.Log(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Log("Error: " + message); }
 	}
 

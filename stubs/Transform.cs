@@ -42,7 +42,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string name) { return Find(name); }
 		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
 		public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
@@ -59,14 +58,11 @@ namespace UnityEngine
 			get { return m_parent == null ? m_localPosition : m_parent.TransformPoint(m_localPosition); }
 			set { m_localPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return m_localRotation.eulerAngles; } set { m_localRotation = Quaternion.Euler(value); } }
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 s = lossyScale, local = Quaternion.Inverse(rotation) * (p - position);
 			return new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
 		}
-		public void Translate(Vector3 v) { m_localPosition += v; }
 	}
 }
