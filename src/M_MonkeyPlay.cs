@@ -226,7 +226,6 @@ public class M_MonkeyPlay : MonoBehaviour
 
         if (!J_MENU_Control.isautoplay)
         {
-
             if (s_estatusLight == ELightStatus.On)
             {
                 PlayMonkeyIdle();

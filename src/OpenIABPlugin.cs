@@ -35,12 +35,9 @@ public class OpenIABPlugin : MonoBehaviour {
 	}
 
 	void OnInventory(string[] owned){
-		if(System.Array.IndexOf(owned, s_productId) >= 0)
-		{
+		if(System.Array.IndexOf(owned, s_productId) >= 0){
 			Purchase().CheckPurchase();
-		}
-		else
-		{
+		}else{
 			Purchase().reloadbtn.collider.enabled = true;
 		}
 	}

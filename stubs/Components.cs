@@ -17,8 +17,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public float distance;
-		public Vector3 point;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
@@ -98,7 +96,7 @@ namespace UnityEngine
 					if (c.enabled && c.Hit(ray, out d) && d <= distance && d < best)
 					{
 						best = d;
-						hit = new RaycastHit { collider = c, distance = d, point = ray.origin + ray.direction * d };
+						hit = new RaycastHit { collider = c };
 					}
 				}
 			}
@@ -173,7 +171,6 @@ namespace UnityEngine
 		public Material material
 		{
 			get { if (m_instance == null) m_instance = new Material(m_shared) { name = m_shared.name + " (Instance)" }; return m_instance; }
-			set { m_instance = value; }
 		}
 		internal override Component CloneComponent()
 		{

@@ -30,7 +30,6 @@ namespace UnityEngine
 	{
 		protected readonly string m_name;
 		public AndroidJavaObject(string className, params object[] args) { m_name = className; }
-		public void Call(string methodName, params object[] args) { Record(m_name + "." + methodName, args); }
 		public void CallStatic(string methodName, params object[] args) { Record(m_name + "." + methodName, args); }
 		public T GetStatic<T>(string fieldName)
 		{
@@ -72,11 +71,9 @@ namespace UnityEngine
 	{
 		/// <summary>Setting: the machine every Ping reaches, whatever address the code names.</summary>
 		public static string host = "127.0.0.1";
-		public readonly string ip;
 		volatile bool m_done;
 		public Ping(string address)
 		{
-			ip = address;
 			System.Net.NetworkInformation.Ping p = new System.Net.NetworkInformation.Ping();
 			p.PingCompleted += (s, e) => m_done = e.Error == null && e.Reply != null && e.Reply.Status == System.Net.NetworkInformation.IPStatus.Success;
 			try { p.SendAsync(host, 1000, null); } catch (Exception) { }

@@ -78,7 +78,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float Infinity = float.PositiveInfinity, PI = (float)Math.PI, Deg2Rad = PI / 180f, Rad2Deg = 180f / PI;
+		public const float Infinity = float.PositiveInfinity;
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }

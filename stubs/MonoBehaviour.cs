@@ -40,9 +40,7 @@ namespace UnityEngine
 		{
 			m_invokes.Add(new Invocation { method = methodName, at = Time.time + time, rate = repeatRate });
 		}
-		public void CancelInvoke() { m_invokes.Clear(); }
 		public void CancelInvoke(string methodName) { m_invokes.RemoveAll(i => i.method == methodName); }
-		public bool IsInvoking() { return m_invokes.Count > 0; }
 		public bool IsInvoking(string methodName) { return m_invokes.Exists(i => i.method == methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine)

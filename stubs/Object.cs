@@ -78,7 +78,6 @@ namespace UnityEngine
 		bool m_active = true;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
 		internal GameObject(string name, bool asset)
 		{
@@ -100,6 +99,7 @@ namespace UnityEngine
 			if (m_active == value) return;
 			m_active = value;
 			if (value && activeInHierarchy) Host.AwakeTree(this);
+			if (!value) foreach (MonoBehaviour mb in GetComponentsInChildren<MonoBehaviour>(true)) mb.m_routines.Clear();
 		}
 
 		public Component AddComponent(Type t)
@@ -133,7 +133,6 @@ namespace UnityEngine
 			CollectInChildren(t, includeInactive, list);
 			return list.ToArray();
 		}
-		public Component[] GetComponentsInChildren(Type t) { return GetComponentsInChildren(t, false); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
 		void CollectInChildren(Type t, bool includeInactive, List<Component> list)
@@ -167,15 +166,16 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			bool received = false;
-			foreach (Component c in m_components.ToArray())
-				if (c is MonoBehaviour && !c.m_destroyed) received |= Host.Call((MonoBehaviour)c, methodName, value);
+			if (activeInHierarchy)
+				foreach (Component c in m_components.ToArray())
+					if (c is MonoBehaviour && !c.m_destroyed) received |= Host.Call((MonoBehaviour)c, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
 		}
 		public void SendMessageUpwards(string methodName)
 		{
 			bool received = false;
-			for (Transform t = transform; t != null; t = t.parent)
+			for (Transform t = activeInHierarchy ? transform : null; t != null; t = t.parent)
 				foreach (Component c in t.gameObject.m_components.ToArray())
 					if (c is MonoBehaviour && !c.m_destroyed) received |= Host.Call((MonoBehaviour)c, methodName, null);
 			if (!received)
@@ -186,7 +186,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		internal GameObject CloneTree(Transform parent, bool top)
 		{
@@ -268,7 +267,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return m_go.renderer; } }
 		public Collider collider { get { return m_go.collider; } }
 		public Camera camera { get { return m_go.camera; } }
-		public ParticleSystem particleSystem { get { return m_go.particleSystem; } }
 	}
 
 	public class Behaviour : Component

@@ -61,7 +61,7 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Host.Log(message == null ? "Null" : message.ToString()); }
-		public static void LogError(object message) { Log("Error: " + message); }
+		public static void LogError(object message) { Host.Errors.Add(message.ToString()); Log("Error: " + message); }
 	}
 
 	/// <summary>Kept in a file under persistentDataPath, so values survive a restart.</summary>
@@ -99,7 +99,6 @@ namespace UnityEngine
 		}
 		/// <summary>Forgets the values read, so the next call reads the file again (as after a restart).</summary>
 		public static void Reload() { s_values = null; }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void SetInt(string key, int value) { Set(key, value.ToString()); }
 		public static void SetString(string key, string value) { Set(key, value); }
@@ -129,11 +128,6 @@ namespace UnityEngine
 				return o;
 			}
 			return null;
-		}
-		public static Object Load(string path, Type type)
-		{
-			Object o = Load(path);
-			return o != null && type.IsInstanceOfType(o) ? o : null;
 		}
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 

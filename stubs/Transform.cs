@@ -1,11 +1,10 @@
 // Stand-in for Unity's Transform: the hierarchy, local and world position, rotation and scale.
 // Setting parent keeps the world position, as Unity does.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform m_parent;
 		internal List<Transform> m_children = new List<Transform>();
@@ -42,7 +41,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
 		public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
 		public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }

@@ -125,7 +125,8 @@ public class LeanTween : MonoBehaviour
 	}
 	static LTDescr Add(GameObject go, float from, float to, float time, Action<float> update)
 	{
-		LeanTween runner = go.GetComponent<LeanTween>() ?? go.AddComponent<LeanTween>();
+		LeanTween runner = go.GetComponent<LeanTween>();
+		if (!runner) runner = go.AddComponent<LeanTween>();
 		LTDescr d = new LTDescr { m_from = from, m_to = to, m_time = time, m_start = Time.time, m_update = update };
 		runner.m_tweens.Add(d);
 		return d;

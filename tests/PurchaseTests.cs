@@ -170,7 +170,7 @@ public class PurchaseTests
 			Host.LoadScene("Intro", false);
 			Host.Step();
 			seen += !bg ? "x" : bg.collider.enabled ? "P" : ".";
-			if (bg && bg.collider.enabled) shown = string.Join(",", bg.transform.Cast<Transform>().Select(t => t.name).ToArray());
+			if (bg && bg.collider.enabled) shown = bg.transform.GetChild(0).name + "," + bg.transform.GetChild(1).name;
 		}
 		Assert.Equal("....P..........xxxxxxxxPx", seen);
 		Assert.Equal("EN_NewAnimalsPopUp(Clone),PopUpBG(Clone)", shown);
