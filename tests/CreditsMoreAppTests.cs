@@ -125,7 +125,7 @@ public class CreditsMoreAppTests
 	static MoreApp BuildMoreApp()
 	{
 		Game.Camera();
-		Game.Object("Main_menu", typeof(AudioSource), typeof(J_MENU_Control));
+		Game.Object("Main_menu", typeof(J_MENU_Control));
 		Game.Object("goUITap", typeof(AudioSource), typeof(UITap));
 		Game.Object("setupBGMusic", typeof(setupBGMusic)).GetComponent<setupBGMusic>().m_prefebMusic = Game.Prefab("BGMusic", "AudioSource");
 		GameObject panel = Game.Object("panel");
@@ -175,7 +175,7 @@ public class CreditsMoreAppTests
 		Host.RegisterScene("Menu", () => BuildMoreApp());
 		Host.LoadScene("Menu", false);
 		GameObject appimg = GameObject.Find("appimg"), child = GameObject.Find("MoreApp").GetComponent<MoreApp>().child;
-		AudioSource bg = GameObject.Find("Main_menu").audio;
+		AudioSource bg = setupBGMusic.s_goMusic.audio;
 		Host.Run(1.5f);
 		Game.Click(appimg);
 		Assert.False(child.activeSelf);

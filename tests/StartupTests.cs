@@ -123,6 +123,7 @@ public class StartupTests
 		GameObject.Find("AppBgCount").SendMessage("ResumeScene");
 		Assert.False(rating.activeSelf);
 		PlayerPrefs.SetInt("haveRated", 0);
+		PlayerPrefs.SetInt("openTimes", 2);
 		GameObject.Find("AppBgCount").SendMessage("ResumeScene");
 		Assert.True(J_MENU_Control.openAppKey);
 		Assert.True(rating.activeSelf);
@@ -137,7 +138,7 @@ public class StartupTests
 		Host.RegisterScene("Menu", () =>
 		{
 			Game.Camera();
-			Game.Object("Main_menu", typeof(AudioSource), typeof(J_MENU_Control), typeof(J_MENU_ScreenState));
+			Game.Object("Main_menu", typeof(J_MENU_Control), typeof(J_MENU_ScreenState));
 			Game.Object("setupBGMusic", typeof(setupBGMusic)).GetComponent<setupBGMusic>().m_prefebMusic = Game.Prefab("BGMusic", "AudioSource");
 			Game.Object("goUITap", typeof(AudioSource), typeof(UITap));
 			Game.Box("star", new Vector3(-2, 0, 0)).tag = "SoundUI";
@@ -167,11 +168,11 @@ public class StartupTests
 		Host.Pause(false);
 		Assert.True(Game.Saw("android com.rr.plugins.MainActivity.ToggleHideyBar()"));
 
-		AudioSource bg = GameObject.Find("Main_menu").audio;
-		bg.SendMessage("BGAudioFadeOut");
+		AudioSource bg = setupBGMusic.s_goMusic.audio;
+		GameObject.Find("Main_menu").SendMessage("BGAudioFadeOut");
 		Host.Run(2.1f);
 		Assert.Equal(0f, bg.volume);
-		bg.SendMessage("BGAudioFadeIn");
+		GameObject.Find("Main_menu").SendMessage("BGAudioFadeIn");
 		Host.Run(2.1f);
 		Assert.Equal(1f, bg.volume);
 		Assert.Empty(Host.Errors);
