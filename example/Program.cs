@@ -120,13 +120,6 @@ static class Program
 	static void Main()
 	{
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "bedtime-example");
-		// The Bear scene's own assets: its good-night line and the dark texture of its body.
-		string assets = Path.Combine(Application.persistentDataPath, "scene-assets");
-		Directory.CreateDirectory(Path.Combine(assets, "GoodNight_Audio"));
-		Directory.CreateDirectory(Path.Combine(assets, "Texture"));
-		File.WriteAllText(Path.Combine(assets, "GoodNight_Audio", "Bear_" + J_MENUPlay.getLangSays() + ".wav"), "");
-		File.WriteAllText(Path.Combine(assets, "Texture", "bear_dark.png"), "");
-		Host.ResourceFolders.Add(assets);
 		Host.RegisterScene("Start", BuildFirst);
 		Host.RegisterScene("Menu", BuildMenu);
 		Host.RegisterScene("Bear", BuildBear);

@@ -1,14 +1,10 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class BearSnakeElephantTests : IDisposable
+public class BearSnakeElephantTests
 {
-	static readonly string s_data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-	public void Dispose() { Host.ResourceFolders.Remove(s_data); }
-
 	static GameObject Obj(string name, float x = 0, float y = 0, string tag = "Untagged", params Type[] types)
 	{
 		GameObject go = Game.Object(name, types);
@@ -20,7 +16,7 @@ public class BearSnakeElephantTests : IDisposable
 	static void Child(GameObject go, string parent) { go.transform.parent = (GameObject.Find(parent) ?? Obj(parent)).transform; }
 
 	/// <summary>What every animal scene holds: camera, DarkObj, goPlaceHome with 4:3 and its arrows, goLight, goBack, a bright
-	/// texture with its dark one, and the animal with its Animator, audio source, placeholder clips and audioCommon.</summary>
+	/// texture, and the animal with its Animator, audio source, placeholder clips and audioCommon.</summary>
 	static GameObject Animal(string scene, string name, params Type[] scripts)
 	{
 		Game.Camera();
@@ -29,12 +25,7 @@ public class BearSnakeElephantTests : IDisposable
 		Child(Obj("arrow_up_arrow_up", 0, 0, "Untagged", typeof(BoxCollider)), "4:3");
 		Child(Obj("arrow_down_arrow_down", 0, 0, "Untagged", typeof(BoxCollider)), "4:3");
 		Box("goLight", -4); Box("goBack", 4); Obj("StopButton4To3");
-		string bright = scene.ToLower() + "_bright";
-		Obj("Bright", 0, 0, "Bright" + scene, typeof(MeshRenderer)).renderer.sharedMaterial.mainTexture = new Texture2D(1, 1) { name = bright };
-		Directory.CreateDirectory(Path.Combine(s_data, "Texture"));
-		Directory.CreateDirectory(Path.Combine(s_data, "GoodNight_Audio"));
-		File.WriteAllText(Path.Combine(s_data, "Texture", bright.Replace("bright", "dark") + ".png"), "");
-		File.WriteAllText(Path.Combine(s_data, "GoodNight_Audio", scene + "_" + J_MENUPlay.getLangSays() + ".wav"), "");
+		Obj("Bright", 0, 0, "Bright" + scene, typeof(MeshRenderer)).renderer.sharedMaterial.mainTexture = new Texture2D(1, 1) { name = scene.ToLower() + "_bright" };
 		GameObject go = Obj(name, 0, 0, "Untagged", typeof(Animator), typeof(AudioSource));
 		foreach (Type t in scripts.Concat(new[] { typeof(audioCommon) }))
 		{
@@ -89,7 +80,6 @@ public class BearSnakeElephantTests : IDisposable
 	{
 		Game.Reset();
 		J_MENU_Control.isautoplay = auto;
-		if (!Host.ResourceFolders.Contains(s_data)) Host.ResourceFolders.Add(s_data);
 		Host.RegisterScene("Bear", Bear); Host.RegisterScene("Snake", Snake); Host.RegisterScene("Elephant", Elephant);
 		Host.RegisterScene("Setting", () => { });
 		Host.LoadScene(scene, false);

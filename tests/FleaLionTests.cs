@@ -1,4 +1,3 @@
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -10,12 +9,6 @@ public class FleaLionTests
 	/// <summary>Loads the Flea or Lion scene as the scripts find it, plus an empty Setting scene.</summary>
 	static void Load(string scene, string animal, string play, string brightTag, System.Action extra, params string[] boxes)
 	{
-		string res = Path.Combine(Path.GetTempPath(), "flea-lion-res");
-		Directory.CreateDirectory(Path.Combine(res, "Texture"));
-		Directory.CreateDirectory(Path.Combine(res, "GoodNight_Audio"));
-		File.WriteAllBytes(Path.Combine(res, "Texture/" + scene + "_dark.png"), new byte[0]);
-		File.WriteAllBytes(Path.Combine(res, "GoodNight_Audio/" + scene + "_" + J_MENUPlay.getLangSays() + ".wav"), new byte[0]);
-		if (!Host.ResourceFolders.Contains(res)) Host.ResourceFolders.Add(res);
 		Host.RegisterScene("Setting", () => { });
 		Host.RegisterScene(scene, () =>
 		{
@@ -24,7 +17,7 @@ public class FleaLionTests
 			Game.Object("goGlowing", typeof(MeshRenderer));
 			GameObject bright = Game.Object("bright", typeof(MeshRenderer));
 			bright.tag = brightTag;
-			bright.renderer.sharedMaterial.mainTexture = new Texture2D(2, 2) { name = scene + "_bright" };
+			bright.renderer.sharedMaterial.mainTexture = new Texture2D(2, 2) { name = scene.ToLower() + "_bright" };
 			for (int i = 0; i < boxes.Length; i++) Game.Box(boxes[i], new Vector3(-5 + 1.5f * i, -3, 0));
 			GameObject home = Game.Object("goPlaceHome"), g43 = Game.Object("4:3");
 			g43.transform.parent = home.transform;
@@ -75,7 +68,7 @@ public class FleaLionTests
 	static void SleepAndReturn(string goToSleep, float goodNight, string scene)
 	{
 		Assert.Equal(goToSleep, Tap("goLight"));
-		Assert.Equal(scene + "_dark", Texture());
+		Assert.Equal(scene.ToLower() + "_dark", Texture());
 		Assert.Equal(0f, GameObject.Find("goGlowing").renderer.material.GetColor("_TintColor").a);
 		Begin(goToSleep);
 		Assert.True(Heard("switch"));
@@ -173,7 +166,7 @@ public class FleaLionTests
 		Assert.Equal("Setting", Application.loadedLevelName);
 		LoadLion();
 		Assert.Equal("sleep", State());
-		Assert.Equal("Lion_dark", Texture());
+		Assert.Equal("lion_dark", Texture());
 		Assert.Empty(GameObject.FindGameObjectsWithTag("WagonLightStar"));
 		Assert.Equal("blink", Tap("goLion"));
 		Begin("blink");
@@ -185,7 +178,7 @@ public class FleaLionTests
 		Host.Run(2.2f);
 		LoadFlea();
 		Assert.Equal("SleepLoop", State());
-		Assert.Equal("Flea_dark", Texture());
+		Assert.Equal("flea_dark", Texture());
 		Assert.Empty(Host.Errors);
 	}
 }

@@ -1,7 +1,6 @@
 // Rabbit, Seal, Monkey and Pig scenes and snow mode, built as their scripts find them; the test
 // sends the animation events the clips would send and taps through TouchContrl.
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -11,18 +10,10 @@ public class RabbitSealMonkeyPigTests
 	static GameObject s_an;
 	static string s_scene;
 
-	/// <summary>Registers and opens the scene: camera, DarkObj, goPlaceHome with its arrows, the glow, a bright object with its dark texture, goLight, goBack and the animal with its scripts and placeholder clips; extra adds the scene's own parts.</summary>
-	static void Open(string scene, string animal, string prefix, Type play, Type voice, Action extra, params string[] files)
+	/// <summary>Registers and opens the scene: camera, DarkObj, goPlaceHome with its arrows, the glow, a bright object, goLight, goBack and the animal with its scripts and placeholder clips; extra adds the scene's own parts.</summary>
+	static void Open(string scene, string animal, string prefix, Type play, Type voice, Action extra)
 	{
 		s_scene = scene;
-		string res = Path.Combine(Application.persistentDataPath, "res");
-		foreach (string f in files.Concat(new[] { "Texture/" + prefix + "_dark.png", "GoodNight_Audio/" + prefix + "_UK.wav" }))
-		{
-			string[] parts = f.Split('|');
-			Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(res, parts[0])));
-			File.WriteAllText(Path.Combine(res, parts[0]), parts.Length > 1 ? parts[1] : "");
-		}
-		Host.ResourceFolders.Add(res);
 		PlayerPrefs.SetString("LangSays", "UK");
 		Host.RegisterScene("Setting", () => { });
 		Host.RegisterScene(scene, () =>
@@ -35,7 +26,7 @@ public class RabbitSealMonkeyPigTests
 			Game.Object("planeGlowing", typeof(MeshRenderer));
 			GameObject bright = Game.Object(prefix + "_bright", typeof(MeshRenderer));
 			bright.tag = "Bright" + prefix;
-			bright.renderer.sharedMaterial.mainTexture = new Texture2D(2, 2) { name = prefix + "_bright" };
+			bright.renderer.sharedMaterial.mainTexture = new Texture2D(2, 2) { name = prefix.ToLower() + "_bright" };
 			Game.Box("goLight", new Vector3(-5, 3, 0));
 			Game.Box("goBack", new Vector3(-5, -3, 0));
 			s_an = Game.Object(animal, typeof(Animator), typeof(AudioSource), play, voice, typeof(audioCommon));
@@ -70,7 +61,7 @@ public class RabbitSealMonkeyPigTests
 		s_an.SendMessage("animBegin", evt ?? state);
 		Assert.Equal(clip, s_an.audio.clip == null ? null : s_an.audio.clip.name);
 	}
-	static bool Dark(string prefix) { return GameObject.Find(prefix + "_bright").renderer.material.mainTexture.name == prefix + "_dark"; }
+	static bool Dark(string prefix) { return GameObject.Find(prefix + "_bright").renderer.material.mainTexture.name == prefix.ToLower() + "_dark"; }
 	static bool Shown(string name) { GameObject go = GameObject.Find(name); return go && go.renderer.enabled; }
 
 	/// <summary>Light off: dark textures, glow hidden, the state, the switch now and the good night after the given delay, from the event named evt.</summary>
@@ -236,7 +227,7 @@ public class RabbitSealMonkeyPigTests
 			hat.m_goPrefebLocate = new[] { Game.Object("sledPlace") };
 			hat.m_namePrefebSnow = "Snow/MonkeySnow";
 			foreach (Action a in snow) a();
-		}, "Prefabs/Hat/MonkeyHat.prefab|MonkeyXmas_bright_hat_XmasAdd: MeshRenderer", "Prefabs/Wagon/Sled.prefab", "Snow/MonkeySnow.prefab|ParticleSystem");
+		});
 	}
 
 	[Fact]
