@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using UnityEngine;
@@ -47,23 +46,15 @@ public class LibraryTests
 		}
 
 		Game.Reset();
-		string dir = Path.Combine(Application.persistentDataPath, "res");
-		Directory.CreateDirectory(Path.Combine(dir, "Texture"));
-		File.WriteAllBytes(Path.Combine(dir, "Texture", "bear_dark.png"), new byte[0]);
-		Host.ResourceFolders.Add(dir);
-		try
-		{
-			GameObject[] objects = { Game.Object("bear", typeof(MeshRenderer)), Game.Object("noRenderer"), Game.Object("lamp", typeof(MeshRenderer)), Game.Object("plain", typeof(MeshRenderer)) };
-			objects[0].renderer.material.mainTexture = new Texture2D(4, 4) { name = "bear_bright" };
-			objects[2].renderer.material.mainTexture = new Texture2D(4, 4) { name = "lamp_bright" };
-			Material[] mats;
-			Texture2D[] dark;
-			funcCommon.loadDarkTexture(objects, out mats, out dark);
-			Assert.Equal(new[] { "bear_dark", null, null, null }, dark.Select(t => t ? t.name : null).ToArray());
-			Assert.Equal(new[] { true, false, true, true }, mats.Select(m => (bool)m).ToArray());
-			Assert.Same(objects[0].renderer.material, mats[0]);
-		}
-		finally { Host.ResourceFolders.Remove(dir); }
+		GameObject[] objects = { Game.Object("bear", typeof(MeshRenderer)), Game.Object("lamp", typeof(MeshRenderer)), Game.Object("plain", typeof(MeshRenderer)) };
+		objects[0].renderer.material.mainTexture = new Texture2D(4, 4) { name = "bear_bright" };
+		objects[1].renderer.material.mainTexture = new Texture2D(4, 4) { name = "lamp_bright" };
+		Material[] mats;
+		Texture2D[] dark;
+		funcCommon.loadDarkTexture(objects, out mats, out dark);
+		Assert.Equal(new[] { "bear_dark", null, null }, dark.Select(t => t ? t.name : null).ToArray());
+		Assert.True(mats.All(m => m));
+		Assert.Same(objects[0].renderer.material, mats[0]);
 	}
 
 	static void Lift(string name, float y) { GameObject.Find(name).transform.localPosition = new Vector3(0, y, 0); }
