@@ -46,7 +46,7 @@ public class AutoPlayTests
 	}
 
 	/// <summary>What every animal scene holds beside its own objects: camera, fade, home and stop places.</summary>
-	static void Animal(string name, System.Type play)
+	internal static void Animal(string name, System.Type play)
 	{
 		Game.Camera();
 		Game.Object(name, typeof(Animator), play);

@@ -53,7 +53,7 @@ public class IntroEndingTests
 		Game.Object("SkipButtonMessage").transform.parent = skip.transform;
 	}
 
-	static void Load(string scene)
+	internal static void Load(string scene)
 	{
 		Host.RegisterScene("I_INTRO", () => BuildHouses(true));
 		Host.RegisterScene("Setting", () => BuildHouses(false));
@@ -110,7 +110,7 @@ public class IntroEndingTests
 		Assert.Empty(Host.Errors);
 	}
 
-	static void LightsOff(bool seventh)
+	internal static void LightsOff(bool seventh)
 	{
 		A_BEARPlay.s_estatusLight = B_SNAKEPlay.s_estatusLight = C_ELEPHANTPlay.s_estatusLight = D_FLEAPlay.s_estatusLight = ELightStatus.Off;
 		E_LIONPLay.s_estatusLight = F_RABBITPlay.s_estatusLight = M_MonkeyPlay.s_estatusLight = N_PigPlay.s_estatusLight = O_FishPlay.s_estatusLight = ELightStatus.Off;
