@@ -1,8 +1,10 @@
 // Stand-ins for the device bridges Unity gives the scripts: AndroidJavaClass/Object and Handheld
 // (record and print what was asked of the phone), iPhoneSettings (a value the host sets), WWW
 // (reads file:// addresses for real) and Ping (pings the host named by Ping.host, this machine by
-// default, never the address the code names).
+// default, never the address the code names); and the phone's side of com.rr.plugins.MainActivity,
+// the messages it sends the scripts by UnitySendMessage.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
@@ -38,6 +40,26 @@ namespace UnityEngine
 		static void Record(string method, object[] args)
 		{
 			Host.Trace("android " + method + "(" + string.Join(", ", args.Select(a => a is AndroidJavaObject ? ((AndroidJavaObject)a).m_name : Convert.ToString(a)).ToArray()) + ")");
+		}
+	}
+
+	/// <summary>The Android activity's side: Count when the app goes to the background, ResumeScene when it comes back, AudioStart and RecLanguage (the device's language code) once a scene has loaded.</summary>
+	static class MainActivity
+	{
+		internal static void Pause(bool paused) { Send(paused ? "Count" : "ResumeScene", null); }
+		internal static void SceneLoaded()
+		{
+			Send("AudioStart", null);
+			CultureInfo lang = CultureInfo.GetCultures(CultureTypes.NeutralCultures).Where(c => c.EnglishName.StartsWith(Application.systemLanguage.ToString()))
+				.OrderBy(c => c.EnglishName.Length).FirstOrDefault();
+			Send("RecLanguage", lang == null ? "" : lang.TwoLetterISOLanguageName);
+		}
+		/// <summary>As UnitySendMessage to each active object whose scripts have the method.</summary>
+		static void Send(string method, object arg)
+		{
+			foreach (GameObject go in GameObject.s_all.ToArray())
+				if (go.activeInHierarchy && go.m_components.OfType<MonoBehaviour>().Any(mb => Host.Method(mb.GetType(), method) != null))
+					go.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 

@@ -50,6 +50,7 @@ namespace UnityEngine
 			s_loading = true;
 			try { s_scenes[name](); } finally { s_loading = was; }
 			if (!was) foreach (GameObject go in GameObject.s_all.ToArray()) if (go.transform.parent == null && go.activeInHierarchy) AwakeTree(go);
+			if (!was) MainActivity.SceneLoaded();
 		}
 
 		/// <summary>One frame: Start, Update, invokes, coroutines, LateUpdate, then destroys and scene loads.</summary>
@@ -75,8 +76,12 @@ namespace UnityEngine
 			EndFrame();
 		}
 
-		/// <summary>The app goes to the background (true) or comes back (false): every running script hears OnApplicationPause.</summary>
-		public static void Pause(bool paused) { foreach (MonoBehaviour mb in Live()) if (Runs(mb)) Call(mb, "OnApplicationPause", paused); }
+		/// <summary>The app goes to the background (true) or comes back (false): every running script hears OnApplicationPause, then the activity sends its message.</summary>
+		public static void Pause(bool paused)
+		{
+			foreach (MonoBehaviour mb in Live()) if (Runs(mb)) Call(mb, "OnApplicationPause", paused);
+			MainActivity.Pause(paused);
+		}
 
 		/// <summary>Steps frames for the given number of seconds.</summary>
 		public static void Run(float seconds, float dt = 0.02f)

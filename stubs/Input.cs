@@ -1,5 +1,5 @@
 // Stand-in for Unity's Input: mouse buttons and position, keys and touches, fed by the host for
-// the next frame and cleared after it.
+// the next frame and cleared after it. A touch also acts as mouse button 0, as Unity does on a phone.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -34,10 +34,13 @@ namespace UnityEngine
 		public static void FeedMouseUp(Vector3 position, int button = 0) { s_mousePosition = position; s_up.Add(button); }
 		/// <summary>Host: a key is pressed in the next frame.</summary>
 		public static void FeedKey(KeyCode key) { s_keys.Add(key); }
-		/// <summary>Host: a touch in the given phase at a screen point in the next frame.</summary>
+		/// <summary>Host: a touch in the given phase at a screen point in the next frame; as on a phone, it also presses mouse button 0 (down on Began, up on Ended) and moves the mouse.</summary>
 		public static void FeedTouch(TouchPhase phase, Vector3 position)
 		{
 			s_touches.Add(new Touch { phase = phase, position = new Vector2(position.x, position.y) });
+			s_mousePosition = position;
+			if (phase == TouchPhase.Began) s_down.Add(0);
+			if (phase == TouchPhase.Ended) s_up.Add(0);
 		}
 
 		internal static void EndFrame() { s_down.Clear(); s_up.Clear(); s_keys.Clear(); s_touches.Clear(); }
