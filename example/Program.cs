@@ -47,6 +47,16 @@ static class Program
 		string[] houses = { "goBear", "goSnake", "goElephant", "goFeal", "goLion", "goRabbit", "goSeal", "goLang" };
 		for (int i = 0; i < houses.Length; i++) Box(houses[i], -3.5f + i, -2);
 		Make("goVersion").AddComponent<TextMesh>();
+		GameObject rating = Make("RatingObj");
+		rating.SetActive(false);
+		Make("Main_menu").AddComponent<J_MENU_Control>().ratingObj = rating;
+		Make("AppBgCount").AddComponent<AppBgCount>();
+		// The music prefab the scene's setupBGMusic holds: an object with an AudioSource.
+		GameObject music = Make("BGMusic");
+		music.AddComponent<AudioSource>();
+		Make("setupBGMusic").AddComponent<setupBGMusic>().m_prefebMusic = music;
+		GameObject more = Make("MoreApp");
+		more.AddComponent<MoreApp>().movegm = more;
 	}
 
 	static void BuildBear()
@@ -135,12 +145,11 @@ static class Program
 		Host.LoadScene("Start", false);
 		Frames(0.5f);
 
-		GameObject house = GameObject.Find("goBear");
-		Vector3 at = UnityEngine.Camera.main.WorldToScreenPoint(house.transform.position);
-		Debug.Log("-- click goBear");
-		Input.FeedMouseDown(at);
-		Frames(0.02f);
-		Input.FeedMouseUp(at);
+		Debug.Log("-- the app goes to the background and comes back");
+		Host.Pause(true);
+		Host.Pause(false);
+		Debug.Log("-- rating prompt " + (GameObject.Find("RatingObj") ? "shown" : "hidden"));
+		Tap("goBear");
 		Frames(0.5f);
 
 		for (int i = 0; i < 3; i++) { Tap("goBear"); Frames(1f); }

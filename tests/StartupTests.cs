@@ -130,6 +130,29 @@ public class StartupTests
 	}
 
 	[Fact]
+	public void PausesCountAndAResumeOnTheMenuBringsTheRatingPrompt()
+	{
+		Game.Reset();
+		Host.RegisterScene("Bear", () => Game.Object("AppBgCount", typeof(AppBgCount)));
+		Host.RegisterScene("Menu", () =>
+		{
+			Game.Object("Main_menu", typeof(J_MENU_Control)).GetComponent<J_MENU_Control>().ratingObj = Game.Object("RatingObj");
+			GameObject.Find("RatingObj").SetActive(false);
+			Game.Object("AppBgCount", typeof(AppBgCount));
+		});
+		Host.LoadScene("Bear", false);
+		for (int i = 0; i < 3; i++) { Host.Pause(true); Host.Pause(false); }
+		Assert.Equal(3, Pref("BGCount"));
+		Assert.Equal(2, Pref("openTimes"));
+		Host.LoadScene("Menu", false);
+		Host.Pause(true);
+		Assert.False(GameObject.Find("RatingObj"));
+		Host.Pause(false);
+		Assert.True(GameObject.Find("RatingObj"));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void MenuMusicTapSoundAndFades()
 	{
 		Game.Reset();
