@@ -10,9 +10,11 @@ public class I_Intro_SceneSelection : MonoBehaviour {
 	public static bool Isdeviceback = true;
 	public static bool Ispause = false;
 
-	// Auto-play: the scenes of I_Intro_PanEvent.newnum's numbers, and the stop button shown in
-	// StopAutoPlayPos. The pause panel, opened during auto-play, hands back to the resumes below.
+	// The scenes of Scenenum's numbers (I_Intro_PanEvent.newnum's in auto-play) and the houses'
+	// colliders that choose them; the stop button shown in StopAutoPlayPos. The pause panel,
+	// opened during auto-play, hands back to the resumes below.
 	static string[] s_sceneNames = {"", "Bear", "Snake", "Elephant", "Flea", "Lion", "Rabbit", "Seal", "Monkey", "Pig", "Fish"};
+	static string[] s_houseNames = {"", "goBear", "goSnake", "goElephant", "goFeal", "goLion", "goRabbit", "goSeal", "goMonkey", "goPig", "goFish"};
 	GameObject m_goStop;
 
 	// Sent by FadeOutSkipIntro: the first animal of newnum is taken, and loaded 2 s later.
@@ -21,10 +23,11 @@ public class I_Intro_SceneSelection : MonoBehaviour {
 		GameObject.Find("Deletescene").SendMessage("DeleteLoaded");
 		Invoke("AutoPlayAnimal", 2f);
 	}
-	// Nothing loads once auto-play is stopped. Clearing first ends the intro's pass, so back in
-	// Setting AutoPlay takes the next number and a pause resumes through ResumeAutoplaySecond.
+	// Nothing loads once auto-play is stopped or the ending has begun. Clearing first ends the
+	// intro's pass, so back in Setting AutoPlay takes the next number and a pause resumes through
+	// ResumeAutoplaySecond.
 	void AutoPlayAnimal(){
-		if(!J_MENU_Control.isautoplay){
+		if(!J_MENU_Control.isautoplay || I_Intro_OpenCollider.isendding){
 			return;
 		}
 		I_Intro_PanEvent.first = false;
@@ -66,11 +69,18 @@ public class I_Intro_SceneSelection : MonoBehaviour {
 		}
 	}
 
-	// Pause panel: a tap on the settings button opens it; ResetButtonSettingState (sent by the
-	// panel's resume) re-arms the button.
+	// A tap on a house opens its animal. Pause panel: a tap on the settings button opens it, and
+	// so does the back key once Isdeviceback is set, unless paused or in the ending (TouchArea is
+	// gone then); ResetButtonSettingState (sent by the panel's resume) re-arms the button.
 	bool m_bSettingOpen;
 	void Update(){
-		if(!m_bSettingOpen && TouchContrl.SingleTouchCtrl().UpColliderName() == "buttonInSetting"){
+		string strUp = TouchContrl.SingleTouchCtrl().UpColliderName();
+		int iHouse = System.Array.IndexOf(s_houseNames, strUp);
+		if(iHouse > 0){
+			Scenenum = iHouse;
+			Application.LoadLevelAsync(s_sceneNames[Scenenum]);
+		}
+		if(!m_bSettingOpen && (strUp == "buttonInSetting" || Isdeviceback && !Ispause && !I_Intro_OpenCollider.isendding && Input.GetKeyDown(KeyCode.Escape))){
 			m_bSettingOpen = Ispause = true;
 			GameObject goPanel = (GameObject)Instantiate(Resources.Load("Prefabs/PausePanel"));
 			goPanel.transform.parent = GameObject.Find("CenterPosInSetting").transform;

@@ -177,6 +177,19 @@ public class AutoPlayTests
 	}
 
 	[Fact]
+	public void NoAnimalLoadsOnceTheEndingHasBegun()
+	{
+		Game.Reset();
+		Scenes();
+		J_MENU_Control.isautoplay = I_Intro_SceneSelection.IsSetting = I_Intro_OpenCollider.isendding = true;
+		I_Intro_PanEvent.newnum.AddRange(new[] { 5, 6 });
+		Host.LoadScene("Setting", false);
+		Host.Run(6f);
+		Assert.Equal("Setting", Application.loadedLevelName);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void PauseInSettingHoldsAutoPlayUntilItResumes()
 	{
 		Game.Reset();

@@ -20,6 +20,7 @@ public class IntroEndingTests
 		oc.buttonInSetting.SetActive(!intro);
 		GameObject houses = Game.Object("Houses");
 		houses.transform.parent = Game.Object("TouchArea").transform;
+		Game.Box("goPig", new Vector3(-3, 0, 0)).transform.parent = houses.transform;
 		houses.SetActive(false);
 		GameObject fire = Game.Object("Intro_Fire_01", typeof(AudioSource), typeof(I_Intro_Fire));
 		oc.fire = fire.AddComponent<Animator>();
@@ -150,6 +151,7 @@ public class IntroEndingTests
 		Assert.False(GameObject.Find("TouchArea"));
 		Assert.True(Game.Saw("anim Intro_Fire_01: Fireout"));
 		GameObject.Find("Intro_Fire_01").SendMessage("StartFireOut");
+		Input.FeedKey(KeyCode.Escape);	// no pause panel: TouchArea is gone
 		Host.Run(0.3f);
 		Assert.Equal(0f, GameObject.Find("FireLight").renderer.material.color.a);
 		Assert.Equal(snow, GameObject.Find("setting_mainOpening").renderer.material.mainTexture != null);
@@ -178,12 +180,26 @@ public class IntroEndingTests
 		Assert.Empty(Host.Errors);
 	}
 
-	static GameObject OpenPause()
+	[Fact]
+	public void HouseTapOpensItsAnimal()
+	{
+		Game.Reset();
+		Load("Setting");
+		Host.RegisterScene("Pig", () => { });
+		Host.Run(1);
+		Game.Touch(GameObject.Find("goPig"));
+		Assert.Equal("Pig", Application.loadedLevelName);
+		Assert.Equal(9, I_Intro_SceneSelection.Scenenum);
+		Assert.Empty(Host.Errors);
+	}
+
+	static GameObject OpenPause(bool backKey = false)
 	{
 		Game.Reset();
 		Load("Setting");
 		Host.Run(1);
-		Game.Touch(GameObject.Find("buttonInSetting"));
+		if (backKey) Input.FeedKey(KeyCode.Escape);
+		else Game.Touch(GameObject.Find("buttonInSetting"));
 		Host.Step();
 		Assert.True(I_Intro_SceneSelection.Ispause);
 		Assert.False(GameObject.Find("TouchArea/Houses"));
@@ -198,6 +214,13 @@ public class IntroEndingTests
 		Assert.False(GameObject.Find("resume_").collider.enabled);
 		Host.Run(1.2f);
 		Assert.Equal("Menu", Application.loadedLevelName);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void BackKeyOpensThePause()
+	{
+		Assert.True(OpenPause(true));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -243,6 +266,7 @@ public class IntroEndingTests
 	{
 		Game.Reset();
 		PlayerPrefs.SetString("LangWords", "de");
+		LightsOff(true);
 		PlayerPrefs.SetInt("EndingState", backKey ? 4 : 1);
 		J_MENU_ScreenState.screenState = 2;
 		J_MENU_Control.isautoplay = I_Intro_OpenCollider.isendding = true;
@@ -266,6 +290,9 @@ public class IntroEndingTests
 		Host.Run(2.1f);
 		Assert.Equal("Menu", Application.loadedLevelName);
 		Assert.False(J_MENU_Control.isautoplay || I_Intro_OpenCollider.isendding);
+		foreach (ELightStatus light in new[] { A_BEARPlay.s_estatusLight, B_SNAKEPlay.s_estatusLight, C_ELEPHANTPlay.s_estatusLight, D_FLEAPlay.s_estatusLight, E_LIONPLay.s_estatusLight,
+			F_RABBITPlay.s_estatusLight, G_SEALPlay.s_estatusLight, M_MonkeyPlay.s_estatusLight, N_PigPlay.s_estatusLight, O_FishPlay.s_estatusLight })
+			Assert.Equal(ELightStatus.On, light);
 		Assert.Empty(Host.Errors);
 	}
 }
