@@ -129,13 +129,17 @@ static class Program
 
 	static void Main()
 	{
+		// A new phone: no saved counts or dates from an earlier run.
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "bedtime-example");
+		if (Directory.Exists(Application.persistentDataPath)) Directory.Delete(Application.persistentDataPath, true);
 		Host.RegisterScene("Start", BuildFirst);
 		Host.RegisterScene("Menu", BuildMenu);
 		Host.RegisterScene("Bear", BuildBear);
 		Host.RegisterScene("Setting", () => Camera());
 
 		Host.LoadScene("Start", false);
+		// Put away three times while it starts: AppBgCount counts up to its first rating ask.
+		for (int i = 0; i < 3; i++) { Host.Pause(true); Host.Pause(false); }
 		Frames(0.5f);
 
 		Debug.Log("-- the app goes to the background and comes back");

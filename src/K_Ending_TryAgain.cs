@@ -35,8 +35,7 @@ public class K_Ending_TryAgain : MonoBehaviour {
 						I_Intro_PanEvent.Isendintro=false;
 						J_MENU_Control.isautoplay=false;
 						I_Intro_OpenCollider.isendding=false;
-						A_BEARPlay.s_estatusLight=B_SNAKEPlay.s_estatusLight=C_ELEPHANTPlay.s_estatusLight=D_FLEAPlay.s_estatusLight=E_LIONPLay.s_estatusLight=ELightStatus.On;
-						F_RABBITPlay.s_estatusLight=G_SEALPlay.s_estatusLight=M_MonkeyPlay.s_estatusLight=N_PigPlay.s_estatusLight=O_FishPlay.s_estatusLight=ELightStatus.On;
+						LightsOn();
 						GameObject.Find ("DarkObjTryAgain(Clone)").SendMessage("TurnDark");
 					}
 				}
@@ -63,12 +62,17 @@ public class K_Ending_TryAgain : MonoBehaviour {
 			I_Intro_PanEvent.Isendintro=false;
 			J_MENU_Control.isautoplay=false;
 			I_Intro_OpenCollider.isendding=false;
-			A_BEARPlay.s_estatusLight=B_SNAKEPlay.s_estatusLight=C_ELEPHANTPlay.s_estatusLight=D_FLEAPlay.s_estatusLight=E_LIONPLay.s_estatusLight=ELightStatus.On;
-			F_RABBITPlay.s_estatusLight=G_SEALPlay.s_estatusLight=M_MonkeyPlay.s_estatusLight=N_PigPlay.s_estatusLight=O_FishPlay.s_estatusLight=ELightStatus.On;
+			LightsOn();
 
 			GameObject.Find ("DarkObjTryAgain(Clone)").SendMessage("TurnDark");
             buttonActive.enabled = false;
 			hitButton=false;
 		}
+	}
+
+	// A new night: every animal's light is on again.
+	static void LightsOn(){
+		A_BEARPlay.s_estatusLight=B_SNAKEPlay.s_estatusLight=C_ELEPHANTPlay.s_estatusLight=D_FLEAPlay.s_estatusLight=E_LIONPLay.s_estatusLight=ELightStatus.On;
+		F_RABBITPlay.s_estatusLight=G_SEALPlay.s_estatusLight=M_MonkeyPlay.s_estatusLight=N_PigPlay.s_estatusLight=O_FishPlay.s_estatusLight=ELightStatus.On;
 	}
 }
