@@ -81,6 +81,7 @@ public class I_Intro_Resunme : MonoBehaviour {
                     // leaving.
                     I_Intro_PanEvent.Isendintro = false;
                     I_Intro_SceneSelection.Isdeviceback = false;
+                    I_Intro_SceneSelection.Ispause = false;
                     I_Intro_PanEvent.first = false;
                 }
             }

@@ -7,7 +7,7 @@ using UnityEngine;
 public class I_Intro_SceneSelection : MonoBehaviour {
 	public static bool IsSetting = false;
 	public static int Scenenum = 0;
-	public static bool Isdeviceback = true;
+	public static bool Isdeviceback = false;
 	public static bool Ispause = false;
 
 	// The scenes of Scenenum's numbers (I_Intro_PanEvent.newnum's in auto-play) and the houses'

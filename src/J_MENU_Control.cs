@@ -30,6 +30,7 @@ public class J_MENU_Control : MonoBehaviour {
 				switch (hit.collider.name)
 				{
 					case "goPlay":
+						isautoplay = false;
 						Application.LoadLevelAsync("I_INTRO");
 						break;
 					case "goAutoPlay":

@@ -198,7 +198,15 @@ public class IntroEndingTests
 		Game.Reset();
 		Load("Setting");
 		Host.Run(1);
-		if (backKey) Input.FeedKey(KeyCode.Escape);
+		if (backKey)
+		{
+			// Nothing opens until the intro's end sets Isdeviceback.
+			Input.FeedKey(KeyCode.Escape);
+			Host.Step();
+			Assert.False(I_Intro_SceneSelection.Ispause);
+			I_Intro_SceneSelection.Isdeviceback = true;
+			Input.FeedKey(KeyCode.Escape);
+		}
 		else Game.Touch(GameObject.Find("buttonInSetting"));
 		Host.Step();
 		Assert.True(I_Intro_SceneSelection.Ispause);
@@ -214,6 +222,13 @@ public class IntroEndingTests
 		Assert.False(GameObject.Find("resume_").collider.enabled);
 		Host.Run(1.2f);
 		Assert.Equal("Menu", Application.loadedLevelName);
+		// In the next Setting, once the next intro has ended, the back key opens the panel again.
+		Load("Setting");
+		Host.Run(1);
+		I_Intro_SceneSelection.Isdeviceback = true;
+		Input.FeedKey(KeyCode.Escape);
+		Host.Step();
+		Assert.Equal(1, GameObject.Find("CenterPosInSetting").transform.childCount);
 		Assert.Empty(Host.Errors);
 	}
 

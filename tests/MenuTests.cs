@@ -23,9 +23,10 @@ public class MenuTests
 		s_goRating.SetActive(false);
 	}
 
-	static string LoadAfterClick(string name)
+	static string LoadAfterClick(string name, bool autoPlayBefore = false)
 	{
 		Game.Reset();
+		J_MENU_Control.isautoplay = autoPlayBefore;
 		Host.RegisterScene("Menu", BuildMenu);
 		foreach (string scene in new[] { "Bear", "LangSetting", "Lion", "I_INTRO", "Purchase", "Credits" }) Host.RegisterScene(scene, () => { });
 		Host.LoadScene("Menu", false);
@@ -54,7 +55,7 @@ public class MenuTests
 	[Fact]
 	public void PlayPurchaseAndCreditsOpenTheirScenes()
 	{
-		Assert.Equal("I_INTRO", LoadAfterClick("goPlay"));
+		Assert.Equal("I_INTRO", LoadAfterClick("goPlay", true));
 		Assert.False(J_MENU_Control.isautoplay);
 		Assert.Equal("Purchase", LoadAfterClick("goPurchase"));
 		Assert.Equal("Credits", LoadAfterClick("goCredits"));
