@@ -307,6 +307,8 @@ public class A_BEARPlay : MonoBehaviour {
 	}
 	
 	void onTriggerBack() {
+		// Already leaving: a second load would queue behind the held one and stall.
+		if(@async != null) return;
 		GameObject.Find("DarkObj").SendMessage("TurnDark");
 		// The Setting scene loads in the background but activates only after 2.1 seconds, leaving
 		// time for the fade to dark.

@@ -28,9 +28,9 @@ public class AppBgCount : MonoBehaviour
 			{
 				countTimes = PlayerPrefs.GetInt("openTimes",0)+PlayerPrefs.GetInt("BGCount",0);
 				countTimes++;
+				PlayerPrefs.SetInt ("BGCount", countTimes);
 			}
 		
-			PlayerPrefs.SetInt ("BGCount", countTimes);
 			
 			if(	PlayerPrefs.GetInt("RatingFirstTimeShow",0)==0)
 			{  

@@ -70,6 +70,7 @@ public class AutoPlay: MonoBehaviour {
 					GameObject.Find("Main Camera").SendMessage("OpenCollider");
 				}
 			}
+			hitStopBtn=false;
 		}
 		
 		

@@ -221,6 +221,8 @@ public class B_SNAKEPlay : MonoBehaviour {
 	}
 	
 	void onTriggerBack() {
+		// Already leaving: a second load would queue behind the held one and stall.
+		if(@async != null) return;
 		GameObject.Find("DarkObj").SendMessage("TurnDark");
 		// Background load waits 2.1 seconds before activating, leaving time for the fade.
 		@async = Application.LoadLevelAsync("Setting");

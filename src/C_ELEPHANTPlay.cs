@@ -391,6 +391,8 @@ public class C_ELEPHANTPlay : MonoBehaviour {
 	/// fade can finish first.
 	/// </summary>
 	void onTriggerBack(){
+		// Already leaving: a second load would queue behind the held one and stall.
+		if(async != null) return;
 		GameObject.Find("DarkObj").SendMessage("TurnDark");
 		async = Application.LoadLevelAsync("Setting");
 		async.allowSceneActivation = false;

@@ -333,6 +333,8 @@ public class D_FLEAPlay : MonoBehaviour {
 	}
 
 	private void onTriggerBack(){
+		// Already leaving: a second load would queue behind the held one and stall.
+		if(async != null) return;
 		GameObject.Find("DarkObj").SendMessage("TurnDark");
 		async = Application.LoadLevelAsync("Setting");
 		async.allowSceneActivation = false;

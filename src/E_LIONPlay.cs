@@ -206,6 +206,8 @@ public class E_LIONPLay : MonoBehaviour {
 	}
 	void onTriggerBack()
 	{
+		// Already leaving: a second load would queue behind the held one and stall.
+		if(async != null) return;
 		GameObject.Find("DarkObj").SendMessage("TurnDark");
 		async=Application.LoadLevelAsync("Setting");
 		// The scene is held unactivated so the darkening effect can play. LoadSetting releases it

@@ -80,6 +80,12 @@ public class F_RABBITPlay : MonoBehaviour {
 		if(nameAnim == "tap2_rocket"){
 			m_goFirework.SetActive(true);
 			m_goFire.SetActive(true);
+			// Tap 3 switched their renderers off.
+			m_goFirework.GetComponent<Renderer>().enabled = true;
+			Renderer[] arrFireRenderer = m_goFire.GetComponentsInChildren<Renderer> ();
+			for (int i = 0; i < arrFireRenderer.Length; i++) {
+				arrFireRenderer[i].enabled = true;
+			}
 		} 
 	}
 
@@ -218,7 +224,7 @@ public class F_RABBITPlay : MonoBehaviour {
 				CancelAutoFunction();
 				m_goStarC5p.SetActive(false);
 				// Child renderers are disabled as well, so the fire stays hidden even if it is
-				// activated again.
+				// activated again, until the rocket's next start.
 				Renderer[] arrFireRenderer = m_goFire.GetComponentsInChildren<Renderer> ();
 				m_goFirework.SetActive(false);   //关闭火箭燃烧物体
 				m_goFire.SetActive(false);   //关闭火箭物体
@@ -250,6 +256,7 @@ public class F_RABBITPlay : MonoBehaviour {
 	}
 
 	void startGlowing() {
+		s_fGlowMin = 0f;
 		m_goGlowing.SetActive(true);
 		s_bGlowing = true;
 		m_tmGlowingStart = Time.time;
@@ -262,6 +269,8 @@ public class F_RABBITPlay : MonoBehaviour {
 	}
 	void onTriggerBack()
 	{
+		// Already leaving: a second load would queue behind the held one and stall.
+		if(async != null) return;
 		GameObject.Find("DarkObj").SendMessage("TurnDark");
 		async=Application.LoadLevelAsync("Setting");
 		async.allowSceneActivation=false;

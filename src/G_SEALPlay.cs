@@ -82,8 +82,8 @@ public class G_SEALPlay : MonoBehaviour
 			playAnimation("SleepLoop");
 		}
 		
-		// Glow begins 5 s after load, and only the first time, since startGlowing checks the
-		// static flag.
+		// Glow begins 5 s after load, and only the first time and with the light on, since
+		// startGlowing checks the static flag and the light.
 		Invoke("startGlowing", 5f);
 
         if (J_MENU_Control.isautoplay)
@@ -328,7 +328,7 @@ public class G_SEALPlay : MonoBehaviour
 	
 	void startGlowing()
 	{
-		if(!s_bGlowing)
+		if(!s_bGlowing && s_estatusLight == ELightStatus.On)
 		{
 			m_goGlowing.SetActive(true);
 			s_bGlowing = true;
@@ -338,6 +338,8 @@ public class G_SEALPlay : MonoBehaviour
 	
 	void onTriggerBack()
 	{
+		// Already leaving: a second load would queue behind the held one and stall.
+		if(async != null) return;
 		GameObject.Find("DarkObj").SendMessage("TurnDark");
         // Scene loads in the background but only activates after the 2.1 s fade started by
         // TurnDark.

@@ -81,10 +81,11 @@ public class I_Intro_End : MonoBehaviour {
 	}
 	
 	void CancelLoadEnding(){
-		// Only the scene load is cancelled; a pending ToDark still fires.
+		// The scene load and a pending ToDark are cancelled.
 		if(IsInvoking("LoadEdingScene")){
 			CancelInvoke("LoadEdingScene");	
 		}
+		CancelInvoke("ToDark");
 	}
 	
 	void ToDark(){

@@ -159,6 +159,7 @@ public class I_Intro_OpenCollider : MonoBehaviour
                 I_Intro_SceneSelection.Isdeviceback = true;
             }
 
+            I_Intro_SceneSelection.Isdeviceback = true;
             PlayFireOut();
         }
     }

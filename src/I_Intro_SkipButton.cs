@@ -121,6 +121,7 @@ public class I_Intro_SkipButton : MonoBehaviour
 				if(hitSkipBtn)
 				{
 					skipbtn.SetActive(false);
+					hitSkipBtn = false;
 				}
 			}
 		

@@ -68,6 +68,11 @@ public class K_Ending_TryAgain : MonoBehaviour {
             buttonActive.enabled = false;
 			hitButton=false;
 		}
+		else if (upName!=null)
+		{
+            buttonActive.enabled = false;
+			hitButton=false;
+		}
 	}
 
 	// A new night: every animal's light is on again.

@@ -152,8 +152,8 @@ public class M_MonkeyPlay : MonoBehaviour
                     }
                 }
 
-                // s_fGlowMin is static. It is 0 until the first falling half and 0.5 after that,
-                // including on later scene loads.
+                // s_fGlowMin is static. startGlowing sets it to 0 until the first falling half, and
+                // it is 0.5 after that, including on later scene loads.
                 oldColorTintColor.a += s_fGlowMin;
                 m_matSwitch.SetColor("_TintColor", oldColorTintColor);
             }
@@ -453,6 +453,7 @@ public class M_MonkeyPlay : MonoBehaviour
 
     void startGlowing()
     {
+        s_fGlowMin = 0f;
         m_goGlowing.SetActive(true);
         s_bGlowing = true;
         m_tmGlowingStart = Time.time;
@@ -460,6 +461,8 @@ public class M_MonkeyPlay : MonoBehaviour
 
     void onTriggerBack()
     {
+        // Already leaving: a second load would queue behind the held one and stall.
+        if (async != null) return;
         GameObject.Find("DarkObj").SendMessage("TurnDark");
         // Setting loads in the background with activation held. LoadSetting releases it 2.1 s
         // later, leaving time for the TurnDark fade.

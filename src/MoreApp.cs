@@ -48,6 +48,7 @@ public class MoreApp : MonoBehaviour
 			FileStream fileInfo=jpgfiles.OpenRead();
 			byte[] databuffer=new byte[fileInfo.Length];
 			fileInfo.Read(databuffer,0,(int)fileInfo.Length);
+			fileInfo.Close();
 			tex2godl.LoadImage(databuffer);
 			showimg.renderer.material.mainTexture=tex2godl;
 		}
@@ -131,6 +132,7 @@ public class MoreApp : MonoBehaviour
 				FileStream fileInfo=jpgfiles.OpenRead();
 				byte[] databuffer=new byte[fileInfo.Length];
 				fileInfo.Read(databuffer,0,(int)fileInfo.Length);
+				fileInfo.Close();
 				tex2godl.LoadImage(databuffer);
 				print("unity ------------ size  " + tex2godl.width);
 				

@@ -284,6 +284,7 @@ public class N_PigPlay : MonoBehaviour {
   }
 
   private void startGlowing() {
+    s_fGlowMin = 0f;
     n_goGlowing.SetActive(true);
     s_bGlowing = true;
     m_tmGlowingStart = Time.time;
@@ -291,6 +292,8 @@ public class N_PigPlay : MonoBehaviour {
 
   private void onTriggerBack() {
 
+    // Already leaving: a second load would queue behind the held one and stall.
+    if (async != null) return;
     GameObject.Find("DarkObj").SendMessage("TurnDark");
     async = Application.LoadLevelAsync("Setting");
     // The scene loads in the background but is held for 2.1 seconds so the darkening can run

@@ -76,6 +76,8 @@ public class O_FishPlay : MonoBehaviour {
 
 	// Setting loads behind the TurnDark fade and switches in 2.1 s later.
 	void onTriggerBack(){
+		// Already leaving: a second load would queue behind the held one and stall.
+		if(m_async != null) return;
 		GameObject.Find("DarkObj").SendMessage("TurnDark");
 		m_async = Application.LoadLevelAsync("Setting");
 		m_async.allowSceneActivation = false;

@@ -14,6 +14,7 @@ public class Rec_Language : MonoBehaviour
 	XcodeSDK.StartApp();
 	AndroidJavaClass jc = new AndroidJavaClass ("com.rr.plugins.MainActivity");
 	jc.CallStatic ("ToggleHideyBar");
+	jc.Dispose ();
 	}
 	
 	/// <summary>

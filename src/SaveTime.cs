@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
+using System.Globalization;
 
 public class SaveTime : MonoBehaviour {
 
@@ -46,8 +47,9 @@ public class SaveTime : MonoBehaviour {
 	
 	void CheckDate()
 	{
-		// With no stored date, the default is years old, so the first launch plays the logo.
-		DateTime day1=Convert.ToDateTime(PlayerPrefs.GetString("daynum","03/31/2011 13:46:38")); 
+		// With no stored date, the default is years old, so the first launch plays the logo. The
+		// date is kept month first whatever the device's culture.
+		DateTime day1=Convert.ToDateTime(PlayerPrefs.GetString("daynum","03/31/2011 13:46:38"), CultureInfo.InvariantCulture); 
 		DateTime day2 = DateTime.Now;
 		TimeSpan ts1 = new TimeSpan(day1.Ticks);
         TimeSpan ts2 = new TimeSpan(day2.Ticks);
@@ -57,7 +59,7 @@ public class SaveTime : MonoBehaviour {
      
 		if(ts.Days > 7 )
 		{
-			PlayerPrefs.SetString("daynum",DateTime.Now.ToString());
+			PlayerPrefs.SetString("daynum",DateTime.Now.ToString(CultureInfo.InvariantCulture));
 			Debug.Log("need play video");
 			Handheld.PlayFullScreenMovie ("logo.mp4", Color.black, FullScreenMovieControlMode.Hidden, FullScreenMovieScalingMode.AspectFill);
 			LoadMenuScene();

@@ -30,7 +30,8 @@ public class SetVisByVisObj : MonoBehaviour
 				
 				if(s[i] == ':')
 				{
-					s.Remove(0,i+1);
+					s = s.Remove(0,i+1);
+					i = -1;
 				}
 			}
 		}

@@ -51,6 +51,7 @@ public class UITap : MonoBehaviour
 
             jc = new AndroidJavaClass("com.rr.plugins.MainActivity");
             jc.CallStatic("ToggleHideyBar");
+            jc.Dispose();
 
         }
 

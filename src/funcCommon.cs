@@ -25,6 +25,8 @@ public class funcCommon
 		texLoad = new Texture2D[renderBright.Length];
 		for(int i=0;i<renderBright.Length;i++)
 		{
+			if(!renderBright[i])
+				continue;
 			// Reading .material gives this renderer its own material instance.
 			matBright[i] = renderBright[i].material;
 			if(!matBright[i])

@@ -23,7 +23,8 @@ public class testSetVIs : MonoBehaviour
 				
 				if (s[i] == ':')
 				{
-					s.Remove(0, i + 1);
+					s = s.Remove(0, i + 1);
+					i = -1;
 				}
 			}
 		}

@@ -28,11 +28,13 @@ namespace UnityEngine
 		}
 	}
 
-	public class AndroidJavaObject
+	public class AndroidJavaObject : IDisposable
 	{
 		protected readonly string m_name;
 		public AndroidJavaObject(string className, params object[] args) { m_name = className; }
 		public void CallStatic(string methodName, params object[] args) { Record(m_name + "." + methodName, args); }
+		/// <summary>Releases the Java reference; the stand-in holds none.</summary>
+		public void Dispose() { }
 		public T GetStatic<T>(string fieldName)
 		{
 			return typeof(AndroidJavaObject).IsAssignableFrom(typeof(T)) ? (T)(object)new AndroidJavaObject(m_name + "." + fieldName) : default(T);

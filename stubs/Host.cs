@@ -93,9 +93,10 @@ namespace UnityEngine
 		{
 			foreach (KeyValuePair<float, Object> d in s_destroyQueue.ToArray())
 				if (d.Key <= Time.time) { s_destroyQueue.Remove(d); d.Value.DestroyNow(); }
+			// Loads finish in the order they were asked for: one held back holds back those after it.
 			foreach (AsyncOperation op in s_loads.ToArray())
 			{
-				if (!op.allowSceneActivation) continue;
+				if (!op.allowSceneActivation) break;
 				s_loads.Remove(op);
 				op.isDone = true;
 				LoadScene(op.m_scene, op.m_additive);

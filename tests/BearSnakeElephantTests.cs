@@ -136,6 +136,7 @@ public class BearSnakeElephantTests
 		Host.Run(0.2f);
 		Assert.True(Game.Saw("audio Bear_fbxExport: Bear_" + J_MENUPlay.getLangSays()));
 		Tap("goBack");
+		Tap("goBack");
 		GoesToSetting();
 		Assert.True(I_Intro_SceneSelection.IsSetting);
 	}

@@ -154,6 +154,7 @@ public class CreditsMoreAppTests
 		Host.Step();
 		Assert.Equal(120, Shown().width);
 		Assert.Equal(90, Shown().height);
+		using (File.Open(Path.Combine(Application.persistentDataPath, "other.jpg"), FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
 		Assert.True(Game.Saw("audio Music: (no clip)"));	// the activity's AudioStart
 
 		// In the macOS editor the pictures come from the data folder and the music starts.

@@ -77,6 +77,7 @@ public class FleaLionTests
 		Host.Run(0.2f);
 		Assert.True(Heard(scene + "_" + J_MENUPlay.getLangSays()));
 		Tap("goBack");
+		Tap("goBack");
 		Assert.True(I_Intro_SceneSelection.IsSetting);
 		Host.Run(1.9f);
 		Assert.Equal(scene, Application.loadedLevelName);

@@ -46,14 +46,14 @@ public class LibraryTests
 		}
 
 		Game.Reset();
-		GameObject[] objects = { Game.Object("bear", typeof(MeshRenderer)), Game.Object("lamp", typeof(MeshRenderer)), Game.Object("plain", typeof(MeshRenderer)) };
+		GameObject[] objects = { Game.Object("bear", typeof(MeshRenderer)), Game.Object("noRenderer"), Game.Object("lamp", typeof(MeshRenderer)), Game.Object("plain", typeof(MeshRenderer)) };
 		objects[0].renderer.material.mainTexture = new Texture2D(4, 4) { name = "bear_bright" };
-		objects[1].renderer.material.mainTexture = new Texture2D(4, 4) { name = "lamp_bright" };
+		objects[2].renderer.material.mainTexture = new Texture2D(4, 4) { name = "lamp_bright" };
 		Material[] mats;
 		Texture2D[] dark;
 		funcCommon.loadDarkTexture(objects, out mats, out dark);
-		Assert.Equal(new[] { "bear_dark", null, null }, dark.Select(t => t ? t.name : null).ToArray());
-		Assert.True(mats.All(m => m));
+		Assert.Equal(new[] { "bear_dark", null, null, null }, dark.Select(t => t ? t.name : null).ToArray());
+		Assert.Equal(new[] { true, false, true, true }, mats.Select(m => (bool)m).ToArray());
 		Assert.Same(objects[0].renderer.material, mats[0]);
 	}
 

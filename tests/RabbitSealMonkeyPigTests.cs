@@ -95,6 +95,7 @@ public class RabbitSealMonkeyPigTests
 		Assert.Equal(switchOff, !GameObject.Find("goLight").collider.enabled);
 		Assert.False(I_Intro_SceneSelection.IsSetting);
 		Tap("goBack");
+		Tap("goBack");
 		Assert.True(I_Intro_SceneSelection.IsSetting);
 		Host.Run(2f);
 		Assert.Equal(s_scene, Application.loadedLevelName);
@@ -130,6 +131,7 @@ public class RabbitSealMonkeyPigTests
 		TapPlays("goRabbit", "tap1_oneSwipe", "m_acTap1");
 		TapPlays("goRabbit", "tap2_rocket", "m_acTap2");
 		Assert.True(fire.activeSelf && firework.activeSelf && star.activeSelf);
+		Assert.True(fire.GetComponentsInChildren<Renderer>().All(r => r.enabled) && firework.renderer.enabled);
 		TapPlays("goStars", "tap3_fallingStars", "m_acTap3");
 		Host.Run(5f);
 		Assert.True(GameObject.Find("planeGlowing"));
@@ -181,6 +183,8 @@ public class RabbitSealMonkeyPigTests
 		TapPlays("goSealBody1", "Tap1_Barks", "m_acTap1", "Tap1");
 		LightOff("Seal", "GoToSleep", 2.2f);
 		Assert.False(GameObject.Find("goLight").collider.enabled);
+		Host.Run(3f);
+		Assert.False(GameObject.Find("planeGlowing"));
 		Begin("SleepLoop");
 		TapPlays("goSealBody1", "Tap4_FootSlap", "m_acTap4", "Tap4");
 		ReturnAndBack("Seal", "SleepLoop", true);

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -21,22 +23,28 @@ public class StartupTests
 	public void TheLogoPlaysWhenTheLastStartIsOverSevenDaysAway()
 	{
 		Game.Reset();
-		Launch();
-		Assert.True(Game.Saw("movie logo.mp4"));
-		Assert.Equal("Menu", Application.loadedLevelName);
-		Assert.True(Game.Saw("android com.rr.plugins.MainActivity.ToggleHideyBar()"));
-		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
-		Assert.True((DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("daynum"))).TotalMinutes < 1);
+		CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+		Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");	// a phone that writes the day first
+		try
+		{
+			Launch();
+			Assert.True(Game.Saw("movie logo.mp4"));
+			Assert.Equal("Menu", Application.loadedLevelName);
+			Assert.True(Game.Saw("android com.rr.plugins.MainActivity.ToggleHideyBar()"));
+			Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
+			Assert.True((DateTime.Now - Convert.ToDateTime(PlayerPrefs.GetString("daynum"), CultureInfo.InvariantCulture)).TotalMinutes < 1);
 
-		PlayerPrefs.Reload();
-		Launch();
-		Assert.False(Game.Saw("movie logo.mp4"));
-		Assert.Equal("Menu", Application.loadedLevelName);
+			PlayerPrefs.Reload();
+			Launch();
+			Assert.False(Game.Saw("movie logo.mp4"));
+			Assert.Equal("Menu", Application.loadedLevelName);
 
-		PlayerPrefs.SetString("daynum", DateTime.Now.AddDays(9).ToString());
-		Launch();
-		Assert.True(Game.Saw("movie logo.mp4"));
-		Assert.Empty(Host.Errors);
+			PlayerPrefs.SetString("daynum", DateTime.Now.AddDays(9).ToString(CultureInfo.InvariantCulture));
+			Launch();
+			Assert.True(Game.Saw("movie logo.mp4"));
+			Assert.Empty(Host.Errors);
+		}
+		finally { Thread.CurrentThread.CurrentCulture = culture; }
 	}
 
 	[Fact]
