@@ -99,6 +99,7 @@ public class SaveTime : MonoBehaviour {
 			if (www.error != null)
 			{
 				print("wwww error "+www.error);
+				Application.LoadLevel("Menu");
 			}
 			else
 			{

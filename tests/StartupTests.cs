@@ -61,7 +61,8 @@ public class StartupTests
 		Assert.Equal("Menu", Application.loadedLevelName);
 		Assert.False(Game.Saw("movie logo.mp4"));
 
-		// A '#' in the main obb's name breaks its file:// address: WWW fails, the error is printed, no menu.
+		// A '#' in the main obb's name breaks its file:// address: WWW fails, the error is
+		// printed, and the Menu opens as on the next start, when the obb is already there.
 		Game.Reset();
 		List<string> printed = new List<string>();
 		Host.Log = printed.Add;
@@ -70,7 +71,7 @@ public class StartupTests
 		File.WriteAllBytes(Path.Combine(obb, "main#3.obb"), new byte[] { 80, 75 });
 		Host.Run(2);
 		Assert.Contains(printed, l => l.StartsWith("wwww error "));
-		Assert.Equal("Start", Application.loadedLevelName);
+		Assert.Equal("Menu", Application.loadedLevelName);
 	}
 
 	[Fact]
