@@ -19,7 +19,7 @@ public class A_BEARAudio : MonoBehaviour {
 	private Dictionary<string,AudioClip> m_mapAnAu = null;
 
 	public AudioSource m_asGoodNight = null;
-	private AudioClip m_acGoogNight = null;
+	private AudioClip m_acGoodNight = null;
 	private string nameGoodNight;
 
 	void Start () {

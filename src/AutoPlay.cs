@@ -8,7 +8,7 @@ public class AutoPlay: MonoBehaviour {
 	int randomnumber;
 	int scenenum;
 	GameObject stopautoplaybtnset;
-	GameObject Setttingbtn;
+	GameObject settingBtn;
 	GameObject StopActive;
 	GameObject stopbtntarget;
 	
@@ -36,10 +36,10 @@ public class AutoPlay: MonoBehaviour {
 	}
 	
 	void SettingBtn(){
-		Setttingbtn = GameObject.Find("buttonInSetting");
-		if(Setttingbtn){
-			Setttingbtn.SetActive(true);
-			iTween.FadeTo(Setttingbtn, iTween.Hash("alpha", 1f, "time", 0.5f,"easetype",iTween.EaseType.linear));
+		settingBtn = GameObject.Find("buttonInSetting");
+		if(settingBtn){
+			settingBtn.SetActive(true);
+			iTween.FadeTo(settingBtn, iTween.Hash("alpha", 1f, "time", 0.5f,"easetype",iTween.EaseType.linear));
 		}else{
 		}
 	}
@@ -94,8 +94,8 @@ public class AutoPlay: MonoBehaviour {
 			Invoke("AutoIntroScene",2f);
 			
 			if(IsInvoking("AutoIntroScene")){
-				if(Setttingbtn){
-					Setttingbtn.collider.enabled =false;
+				if(settingBtn){
+					settingBtn.collider.enabled =false;
 				}
 				
 			}

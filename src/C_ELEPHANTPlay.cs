@@ -45,8 +45,8 @@ public class C_ELEPHANTPlay : MonoBehaviour {
 
 	void Start () {
 		iTab = 0;
-		// s_iPlayed is an instance field here, so the sleep-loop count restarts on every load.
-		s_iPlayed = 0;
+		// m_iPlayed is an instance field, so the sleep-loop count restarts on every load.
+		m_iPlayed = 0;
 
 		m_animatorElephant = GetComponent<Animator> ();
 		m_animConfetti = GameObject.Find("Elephant_Confetti_export").GetComponent<Animator>();
@@ -145,10 +145,10 @@ public class C_ELEPHANTPlay : MonoBehaviour {
 		} else if (nameAnim == "sleepLoop") {
 			// Every third sleep-loop start sets off the mosquito surprise, then the count starts
 			// again.
-			s_iPlayed++;
-			if (s_iPlayed >= 3) {
+			m_iPlayed++;
+			if (m_iPlayed >= 3) {
 				playAnimation ("startMosquito");
-				s_iPlayed = 0;
+				m_iPlayed = 0;
 			}
 
 		} else if (nameAnim == "startMosquito") {
@@ -158,7 +158,7 @@ public class C_ELEPHANTPlay : MonoBehaviour {
 		}
 	}
 
-	int s_iPlayed = 0;
+	int m_iPlayed = 0;
 	void Update () {
 		if(Input.GetKeyDown(KeyCode.A)){ onTriggerLight(); onTriggerBack();}
 		// light: Tween TintColor's alpha value

@@ -30,10 +30,10 @@ public class CreditsPlay : MonoBehaviour
 			// object has animChain2.
 			if(isHit && (hit.collider.gameObject.name == "goTrigger") && m_goAnim)
 			{
-				animChain2 shit;
-				if(shit = m_goAnim.GetComponent<animChain2>())
+				animChain2 chain;
+				if(chain = m_goAnim.GetComponent<animChain2>())
 				{
-					shit.ToHideAll();
+					chain.ToHideAll();
 				}
 			}
 		}

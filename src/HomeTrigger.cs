@@ -10,7 +10,7 @@ public class HomeTrigger : MonoBehaviour {
 	private GameObject stopBtn;
 	private GameObject stopBtn_active;
 
-	private float _Pos;
+	private float widthByHeight;
 	private float touchA;
 	private float touchB;
 
@@ -18,7 +18,7 @@ public class HomeTrigger : MonoBehaviour {
 	void  Start  (){
 		// Width over height, e.g. 1024x768 gives 1.333 and 1920x1080 gives 1.778. The stop button
 		// and home panel x positions and the stop button scale branch all depend on it.
-		_Pos = ( float)Screen.width / ( float)Screen.height;
+		widthByHeight = (float)Screen.width / Screen.height;
 		m_go4b3 = GameObject.Find("4:3");
 		// GameObject.Find skips inactive objects, so the reference is taken before hiding.
 		// StartHomeButton later reactivates it through this field.
@@ -38,10 +38,10 @@ public class HomeTrigger : MonoBehaviour {
 	void Update () {
 
 
-		string upCollierName = TouchContrl.SingleTouchCtrl().ColliderName ();
-				if (upCollierName != null) {
+		string colliderName = TouchContrl.SingleTouchCtrl().ColliderName ();
+				if (colliderName != null) {
 						if (J_MENU_Control.isautoplay) {
-								if (upCollierName.Contains ("Stop_Root")) {
+								if (colliderName.Contains ("Stop_Root")) {
 
 										// Must run before the arrow checks below, because it
 										// assigns m_goArrowUp and m_goArrowDown.
@@ -51,13 +51,13 @@ public class HomeTrigger : MonoBehaviour {
 										CancelAutoPlayFun ();
 								}
 						}
-						if (upCollierName == "arrow_up_arrow_up") {
+						if (colliderName == "arrow_up_arrow_up") {
 								m_goArrowUp.SetActive (false);
 								m_goArrowDown.SetActive (true);
 						}
 				}
-		string collierName = TouchContrl.SingleTouchCtrl().UpColliderName ();
-		if (collierName == "arrow_down_arrow_down") {
+		string upColliderName = TouchContrl.SingleTouchCtrl().UpColliderName ();
+		if (upColliderName == "arrow_down_arrow_down") {
 			m_goArrowUp.SetActive (true);
 			m_goArrowDown.SetActive (false);
 			// Clearing the flag makes the back key do nothing after the arrow has started a load.
@@ -208,39 +208,39 @@ public class HomeTrigger : MonoBehaviour {
 			if(Application.loadedLevelName=="Monkey"){
 				// Offsets grow with aspect ratio. For Monkey, 4:3 gives 1.333*-6.14865-13.12385,
 				// about -21.32, and 16:9 gives about -24.05.
-				stopButton.transform.localPosition = new Vector3 (_Pos * -( 6.14865f ) - 13.12385f , 3.4f, 9);
+				stopButton.transform.localPosition = new Vector3 (widthByHeight * -( 6.14865f ) - 13.12385f , 3.4f, 9);
 			}
 			if(Application.loadedLevelName=="Pig"){
-				stopButton.transform.localPosition = new Vector3 (_Pos * -6.08108f - 12.7439f, 3.08f, 9);
+				stopButton.transform.localPosition = new Vector3 (widthByHeight * -6.08108f - 12.7439f, 3.08f, 9);
 			}
 			if(Application.loadedLevelName=="Snake"){
-				stopButton.transform.localPosition = new Vector3 (_Pos * -(5.76577f) - 9.01423f, 0.92f, 9);
+				stopButton.transform.localPosition = new Vector3 (widthByHeight * -(5.76577f) - 9.01423f, 0.92f, 9);
 			}
 			if(Application.loadedLevelName=="Rabbit"){
-				stopButton.transform.localPosition = new Vector3 (_Pos * -(6.4752f) - 9.54853f , 1.11f, 9);
+				stopButton.transform.localPosition = new Vector3 (widthByHeight * -(6.4752f) - 9.54853f , 1.11f, 9);
 			}
 			if(Application.loadedLevelName=="Lion"){
-				stopButton.transform.localPosition = new Vector3 (_Pos * -(6.306306f) - 9.79369f , 0.95f, 9);
+				stopButton.transform.localPosition = new Vector3 (widthByHeight * -(6.306306f) - 9.79369f , 0.95f, 9);
 			}
 			if(Application.loadedLevelName=="Flea"){
-				stopButton.transform.localPosition = new Vector3 (_Pos * -(6.306306f) - 9.79369f, 1.1f, 9);
+				stopButton.transform.localPosition = new Vector3 (widthByHeight * -(6.306306f) - 9.79369f, 1.1f, 9);
 			}
 			if(Application.loadedLevelName=="Fish"){
-				stopButton.transform.localPosition = new Vector3 (_Pos * -(6.126126f) - 12.683874f , 3.05f, 9);
+				stopButton.transform.localPosition = new Vector3 (widthByHeight * -(6.126126f) - 12.683874f , 3.05f, 9);
 			}
 			if(Application.loadedLevelName=="Elephant"){
-				stopButton.transform.localPosition = new Vector3 (_Pos * -(6.48649f) - 9.523513f, 1.05f, 9);
+				stopButton.transform.localPosition = new Vector3 (widthByHeight * -(6.48649f) - 9.523513f, 1.05f, 9);
 			}
 			if(Application.loadedLevelName=="Bear"){
-				stopButton.transform.localPosition = new Vector3 (_Pos * -(5.78829f) - 6.23421f , 0.8f, 9);
+				stopButton.transform.localPosition = new Vector3 (widthByHeight * -(5.78829f) - 6.23421f , 0.8f, 9);
 			}
 			if(Application.loadedLevelName=="Seal"){
-				stopButton.transform.localPosition = new Vector3 (_Pos * -(6.396396f) - 9.6336f , 1.08f, 9);
+				stopButton.transform.localPosition = new Vector3 (widthByHeight * -(6.396396f) - 9.6336f , 1.08f, 9);
 			}
 
 				// 4:3 (1.333) takes the larger increments, while 3:2 (1.5) and wider take the
 				// smaller ones. The increments add to the prefab's own scale.
-				if (_Pos <1.4f) {
+				if (widthByHeight <1.4f) {
 					if (Application.loadedLevelName == "Pig" || Application.loadedLevelName == "Snake"
 							|| Application.loadedLevelName == "Monkey" || Application.loadedLevelName == "Fish"
 							|| Application.loadedLevelName == "Bear"
@@ -288,38 +288,38 @@ public class HomeTrigger : MonoBehaviour {
 
 		if( Application.loadedLevelName == "Monkey" )
 		{
-			m_go4b3.transform.localPosition = new Vector3 (_Pos * -(9.391892f) + 0.089392f, 4.55f, 9);
+			m_go4b3.transform.localPosition = new Vector3 (widthByHeight * -(9.391892f) + 0.089392f, 4.55f, 9);
 		}
 
 		if( Application.loadedLevelName =="Pig" || Application.loadedLevelName =="Fish" )
 	    {
-			m_go4b3.transform.localPosition =new Vector3(_Pos * -( 9.45946f) + 0.90946f,
+			m_go4b3.transform.localPosition =new Vector3(widthByHeight * -( 9.45946f) + 0.90946f,
 			                                             4.1f,9);
 	    }		
 		if( Application.loadedLevelName =="Snake" )
 		{
 			// Snake alone uses z 10. On 4:3 its x is 1.333*-7.5+9.0375, about -0.96.
-			m_go4b3.transform.localPosition =new Vector3(_Pos * -( 7.5f ) + 9.0375f,
+			m_go4b3.transform.localPosition =new Vector3(widthByHeight * -( 7.5f ) + 9.0375f,
 			                                             0.6f,10);
 		}
 		if( Application.loadedLevelName =="Rabbit" )
 		{
-			m_go4b3.transform.localPosition =new Vector3(_Pos * -( 9.97748f ) + 
+			m_go4b3.transform.localPosition =new Vector3(widthByHeight * -( 9.97748f ) + 
 			                                             5.349978f ,1.05f,9);
 		}
 		if( Application.loadedLevelName =="Lion" )
 		{
-			m_go4b3.transform.localPosition =new Vector3(_Pos * -( 9.97748f ) + 
+			m_go4b3.transform.localPosition =new Vector3(widthByHeight * -( 9.97748f ) + 
 			                                             5.379978f ,0.88f,9);
 		}
 		if( Application.loadedLevelName == "Flea" || Application.loadedLevelName == "Seal" || Application.loadedLevelName == "Elephant" )
 		{
-			m_go4b3.transform.localPosition =new Vector3(_Pos * -( 9.97748f ) + 
+			m_go4b3.transform.localPosition =new Vector3(widthByHeight * -( 9.97748f ) + 
 			                                             5.349978f ,1.05f,9);
 		}
 		if( Application.loadedLevelName =="Bear" )
 		{
-			m_go4b3.transform.localPosition =new Vector3(_Pos * -(7.5901f ) + 
+			m_go4b3.transform.localPosition =new Vector3(widthByHeight * -(7.5901f ) + 
 			                                             12.59759f ,0.55f,9);
 		}
 

@@ -41,19 +41,19 @@ public class IAPPurchase : MonoBehaviour {
 		
 		MonkeyFishPig();
 		
-		float StroadX = 1f;
-		float StroadX1 = 3f;
+		float backX3b2 = 1f;
+		float backX16b9 = 3f;
 		
-		float s_16b9 =(float)Screen.width/(float)Screen.height;
+		float widthByHeight =(float)Screen.width/Screen.height;
 		
-		if(Mathf.Abs(funcCommon.s_4b3 - s_16b9) < 0.1)
+		if(Mathf.Abs(funcCommon.s_4b3 - widthByHeight) < 0.1)
 		{
-		}else if(Mathf.Abs(funcCommon.s_iPhone4 - s_16b9) < 0.1)
+		}else if(Mathf.Abs(funcCommon.s_iPhone4 - widthByHeight) < 0.1)
 		{	
-			goback.transform.position = new Vector3 (StroadX,0,0);
-		}else if(Mathf.Abs(funcCommon.s_16b9 - s_16b9) < 0.1)
+			goback.transform.position = new Vector3 (backX3b2,0,0);
+		}else if(Mathf.Abs(funcCommon.s_16b9 - widthByHeight) < 0.1)
 		{
-			goback.transform.position = new Vector3 (StroadX1,0,0);
+			goback.transform.position = new Vector3 (backX16b9,0,0);
 		}
 		
 		goback_arrowactive.renderer.enabled = false;

@@ -12,7 +12,7 @@ public class I_Intro_Resunme : MonoBehaviour {
     Ray ray;
     RaycastHit hit;
     bool hitMenuButton = false;
-    bool hitResunmeButton = false;
+    bool hitResumeButton = false;
     AsyncOperation asyn;
     private bool Isdeviceback = false;
     public static bool ismenued = false;
@@ -39,7 +39,7 @@ public class I_Intro_Resunme : MonoBehaviour {
             }
             else if (downtouch.Contains("resume_"))
             {
-                hitResunmeButton = true;
+                hitResumeButton = true;
                 resunme_ActiveButton.enabled = true;
             }
         }
@@ -88,7 +88,7 @@ public class I_Intro_Resunme : MonoBehaviour {
 
             else if (uptouch.Contains("resume_"))
             {
-                if (hitResunmeButton)
+                if (hitResumeButton)
                 {
                     if (transform.GetChild(0).collider != null)
                     {
@@ -124,12 +124,12 @@ public class I_Intro_Resunme : MonoBehaviour {
 
                     I_Intro_SceneSelection.Isdeviceback = true;//按完按鈕才能按後退
                     GameObject.Find(uptouch).GetComponent<Collider>().enabled = false;
-                    GameObject pparent = GameObject.Find("CenterPosInSetting");
-                    if (pparent.transform.childCount > 0)
+                    GameObject goCenterPos = GameObject.Find("CenterPosInSetting");
+                    if (goCenterPos.transform.childCount > 0)
                     {
                         // The panel is destroyed after 1 s, which gives the tagged buttons time to
                         // run their fade-out.
-                        GameObject.Destroy(pparent.transform.GetChild(0).gameObject, 1f);
+                        GameObject.Destroy(goCenterPos.transform.GetChild(0).gameObject, 1f);
                         for (int i = 0; i < GameObject.FindGameObjectsWithTag("ResumeMenuButton").Length;i++)
                         {
                             GameObject.FindGameObjectsWithTag("ResumeMenuButton")[i].SendMessage("ButtonObjFadeOut");
@@ -146,7 +146,7 @@ public class I_Intro_Resunme : MonoBehaviour {
 
             resunme_ActiveButton.enabled = false;
             hitMenuButton = false;
-            hitResunmeButton = false;
+            hitResumeButton = false;
         }
 
         if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Pause))
@@ -187,10 +187,10 @@ public class I_Intro_Resunme : MonoBehaviour {
                     }
 
                     I_Intro_SceneSelection.Isdeviceback = true;//按完按鈕才能按後退
-                    GameObject ppparent = GameObject.Find("CenterPosInSetting");
-                    if (ppparent.transform.childCount > 0)
+                    GameObject goCenterPos = GameObject.Find("CenterPosInSetting");
+                    if (goCenterPos.transform.childCount > 0)
                     {
-                        GameObject.Destroy(ppparent.transform.GetChild(0).gameObject, 1f);
+                        GameObject.Destroy(goCenterPos.transform.GetChild(0).gameObject, 1f);
                         for (int i = 0; i < GameObject.FindGameObjectsWithTag("ResumeMenuButton").Length; i++)
                         {
                             GameObject.FindGameObjectsWithTag("ResumeMenuButton")[i].SendMessage("ButtonObjFadeOut");
@@ -212,9 +212,9 @@ public class I_Intro_Resunme : MonoBehaviour {
 
     void AddColliderWall()
     {
-        GameObject widthtest = (GameObject)Instantiate(Resources.Load("Prefabs/BGCollider"));
-        widthtest.transform.parent = Camera.main.transform;
-        widthtest.transform.localPosition = new Vector3(0,0,1);
+        GameObject goBg = (GameObject)Instantiate(Resources.Load("Prefabs/BGCollider"));
+        goBg.transform.parent = Camera.main.transform;
+        goBg.transform.localPosition = new Vector3(0,0,1);
     }
 
     /// <summary>

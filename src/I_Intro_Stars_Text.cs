@@ -20,9 +20,9 @@ public class I_Intro_Stars_Text : MonoBehaviour
 		LeanTween.value(gameObject, Fade_S, 1.0f, 0, 3f).setEase(LeanTweenType.easeOutSine);
 	}
 	
-	void Fade_S(float num)
+	void Fade_S(float alpha)
 	{
-		gameObject.renderer.material.SetColor("_Color", new Color(1, 1, 1, num));
+		gameObject.renderer.material.SetColor("_Color", new Color(1, 1, 1, alpha));
 	}
 	
 }

@@ -10,7 +10,7 @@ public class J_MENUPlay : MonoBehaviour {
 	bool 					ishitback			 	= false;
 	//判断按钮多次调用
 	bool					isClick					= false;
-	bool Isdevicebask									= true;
+	bool Isdeviceback									= true;
 
 
 
@@ -42,7 +42,7 @@ public class J_MENUPlay : MonoBehaviour {
 		string langCurrent		= Application.systemLanguage.ToString();
 		if(m_mapWordsLang.ContainsKey( langCurrent ) ) 
 		{
-			langCurrent			= (string)m_mapWordsLang[ langCurrent ];
+			langCurrent			= m_mapWordsLang[ langCurrent ];
 		}
 		else 
 		{
@@ -114,44 +114,44 @@ public class J_MENUPlay : MonoBehaviour {
 
 
 
-		float localPositionX	= 1.0f;
-		float localPositionY	= 1.0f;
-		float localPositionZ	= 0.5f;
-		float localPositionA	= 0.0f;
-		float localPositionB	= -0.5f;
-		float localPositionC	= -1.0f;
+		float arrowX3b2	= 1.0f;
+		float columnAX3b2	= 1.0f;
+		float columnBX3b2	= 0.5f;
+		float columnCX3b2	= 0.0f;
+		float columnDX3b2	= -0.5f;
+		float columnEX3b2	= -1.0f;
 
-		float localPositionh	= 3.0f;
-		float localPositionH	= 3.0f;
-		float localPositionZh	= 1.5f;
-		float localPositionAh	= 0.0f;
-		float localPositionBh	= -1.5f;
-		float localPositionCh	= -3.0f;
+		float arrowX16b9	= 3.0f;
+		float columnAX16b9	= 3.0f;
+		float columnBX16b9	= 1.5f;
+		float columnCX16b9	= 0.0f;
+		float columnDX16b9	= -1.5f;
+		float columnEX16b9	= -3.0f;
 
 
-		float ASCREEN			= (float)Screen.width / (float)Screen.height;  
+		float widthByHeight			= (float)Screen.width / Screen.height;  
 		// Within 0.1 of 4:3, the scene's own positions are kept.
-		if(Mathf.Abs(funcCommon.s_4b3 - ASCREEN) < 0.1)
+		if(Mathf.Abs(funcCommon.s_4b3 - widthByHeight) < 0.1)
 		{
 
 		}
-		else if(Mathf.Abs(funcCommon.s_iPhone4 - ASCREEN) < 0.1)
+		else if(Mathf.Abs(funcCommon.s_iPhone4 - widthByHeight) < 0.1)
 		{
-			goArrow.transform.position = new Vector3(localPositionX,0.0f,0.0f);
-			goColumnA.transform.position = new Vector3(localPositionY,-0.7f,0);
-			goColumnB.transform.position = new Vector3(localPositionZ,-0.7f,0);
-			goColumnC.transform.position = new Vector3(localPositionA,-0.7f,0);
-			goColumnD.transform.position = new Vector3(localPositionB,-0.7f,0);
-			goColumnE.transform.position = new Vector3(localPositionC,-0.7f,0);
+			goArrow.transform.position = new Vector3(arrowX3b2,0.0f,0.0f);
+			goColumnA.transform.position = new Vector3(columnAX3b2,-0.7f,0);
+			goColumnB.transform.position = new Vector3(columnBX3b2,-0.7f,0);
+			goColumnC.transform.position = new Vector3(columnCX3b2,-0.7f,0);
+			goColumnD.transform.position = new Vector3(columnDX3b2,-0.7f,0);
+			goColumnE.transform.position = new Vector3(columnEX3b2,-0.7f,0);
 		}
-		else if(Mathf.Abs(funcCommon.s_16b9 - ASCREEN) < 0.1)
+		else if(Mathf.Abs(funcCommon.s_16b9 - widthByHeight) < 0.1)
 		{
-			goArrow.transform.position = new Vector3(localPositionh,0.0f,0.0f);
-			goColumnA.transform.position = new Vector3(localPositionH,-0.7f,0);
-			goColumnB.transform.position = new Vector3(localPositionZh,-0.7f,0);
-			goColumnC.transform.position = new Vector3(localPositionAh,-0.7f,0);
-			goColumnD.transform.position = new Vector3(localPositionBh,-0.7f,0);
-			goColumnE.transform.position = new Vector3(localPositionCh,-0.7f,0);
+			goArrow.transform.position = new Vector3(arrowX16b9,0.0f,0.0f);
+			goColumnA.transform.position = new Vector3(columnAX16b9,-0.7f,0);
+			goColumnB.transform.position = new Vector3(columnBX16b9,-0.7f,0);
+			goColumnC.transform.position = new Vector3(columnCX16b9,-0.7f,0);
+			goColumnD.transform.position = new Vector3(columnDX16b9,-0.7f,0);
+			goColumnE.transform.position = new Vector3(columnEX16b9,-0.7f,0);
 		}
 
 
@@ -213,9 +213,9 @@ public class J_MENUPlay : MonoBehaviour {
 		if(Input.GetKeyDown( KeyCode.Escape ) || Input.GetKeyDown( KeyCode.P ))
 		{
 			// The back key acts once, and not after a tap has already started leaving.
-			if(!ishitback && Isdevicebask)
+			if(!ishitback && Isdeviceback)
 			{
-				Isdevicebask		= false;
+				Isdeviceback		= false;
 				goArrow.GetComponentInChildren<BoxCollider>().enabled = false;
 				GameObject.Find("DarkObj").SendMessage("TurnDark");
 				// Puts a collider in front of the camera so touches are blocked during the fade.

@@ -43,14 +43,13 @@ public class MoreApp : MonoBehaviour
 		{
 			// LoadImage resizes the texture to the decoded image, so 158x158 is only the initial
 			// size.
-			Texture2D tex2godl=new Texture2D(158,158,TextureFormat.RGB24,false);
-			FileInfo jpgfiles=new FileInfo(folderpath+"/image.jpg");
-			FileStream fileInfo=jpgfiles.OpenRead();
-			byte[] databuffer=new byte[fileInfo.Length];
-			fileInfo.Read(databuffer,0,(int)fileInfo.Length);
-			fileInfo.Close();
-			tex2godl.LoadImage(databuffer);
-			showimg.renderer.material.mainTexture=tex2godl;
+			Texture2D tex=new Texture2D(158,158,TextureFormat.RGB24,false);
+			FileStream stream=file.OpenRead();
+			byte[] databuffer=new byte[stream.Length];
+			stream.Read(databuffer,0,(int)stream.Length);
+			stream.Close();
+			tex.LoadImage(databuffer);
+			showimg.renderer.material.mainTexture=tex;
 		}
 		else 
 		{
@@ -121,22 +120,21 @@ public class MoreApp : MonoBehaviour
 	void GetAllData()
 	{
 		DirectoryInfo di=new DirectoryInfo(folderpath);
-		foreach(FileInfo Filei in di.GetFiles("*.jpg"))
+		foreach(FileInfo jpgFile in di.GetFiles("*.jpg"))
 		{
-				print("jpgggggggggggggggggg is     " + Filei.Name);
-				print(Filei.Length);
+				print("jpgggggggggggggggggg is     " + jpgFile.Name);
+				print(jpgFile.Length);
 
 			
-				Texture2D tex2godl=new Texture2D(158,158,TextureFormat.RGB24,false);
-				FileInfo jpgfiles=new FileInfo(folderpath+"/" + Filei.Name);
-				FileStream fileInfo=jpgfiles.OpenRead();
-				byte[] databuffer=new byte[fileInfo.Length];
-				fileInfo.Read(databuffer,0,(int)fileInfo.Length);
-				fileInfo.Close();
-				tex2godl.LoadImage(databuffer);
-				print("unity ------------ size  " + tex2godl.width);
+				Texture2D tex=new Texture2D(158,158,TextureFormat.RGB24,false);
+				FileStream stream=jpgFile.OpenRead();
+				byte[] databuffer=new byte[stream.Length];
+				stream.Read(databuffer,0,(int)stream.Length);
+				stream.Close();
+				tex.LoadImage(databuffer);
+				print("unity ------------ size  " + tex.width);
 				
-				showimg.renderer.material.mainTexture=tex2godl;
+				showimg.renderer.material.mainTexture=tex;
 
 		}
 

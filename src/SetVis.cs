@@ -6,7 +6,7 @@ using UnityEngine;
 public class SetVis : MonoBehaviour 
 {
 	public GameObject target;
-	private string s;
+	private string nameTarget;
 	// Use this for initialization
 	void Start () 
 	{
@@ -17,13 +17,13 @@ public class SetVis : MonoBehaviour
 		}
 		if(target != null)
 		{
-			s = target.name;
-			for(int i=0;i<s.Length;i++)
+			nameTarget = target.name;
+			for(int i=0;i<nameTarget.Length;i++)
 			{
 				
-				if(s[i] == ':')
+				if(nameTarget[i] == ':')
 				{
-					s.Remove(0,i+1);
+					nameTarget.Remove(0,i+1);
 				}
 			}
 		}

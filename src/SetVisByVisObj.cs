@@ -7,7 +7,7 @@ using UnityEngine;
 public class SetVisByVisObj : MonoBehaviour 
 {
 	public GameObject target;
-	private string s;
+	private string nameTarget;
 
 
 	void Awake()
@@ -24,13 +24,13 @@ public class SetVisByVisObj : MonoBehaviour
 		}
 		else if(target != null)
 		{
-			s = target.name;
-			for(int i=0;i<s.Length;i++)
+			nameTarget = target.name;
+			for(int i=0;i<nameTarget.Length;i++)
 			{
 				
-				if(s[i] == ':')
+				if(nameTarget[i] == ':')
 				{
-					s = s.Remove(0,i+1);
+					nameTarget = nameTarget.Remove(0,i+1);
 					i = -1;
 				}
 			}

@@ -6,7 +6,7 @@ using UnityEngine;
 public class testSetVIs : MonoBehaviour
 {
 	public GameObject target;
-	private string s;
+	private string nameTarget;
 	
 	public Animator m_animRabbit;
 
@@ -17,13 +17,13 @@ public class testSetVIs : MonoBehaviour
 		target = GameObject.Find(this.gameObject.name + "_VIS");
 		if (target != null)
 		{
-			s = target.name;
-			for (int i = 0; i < s.Length; i++)
+			nameTarget = target.name;
+			for (int i = 0; i < nameTarget.Length; i++)
 			{
 				
-				if (s[i] == ':')
+				if (nameTarget[i] == ':')
 				{
-					s = s.Remove(0, i + 1);
+					nameTarget = nameTarget.Remove(0, i + 1);
 					i = -1;
 				}
 			}
