@@ -308,12 +308,12 @@ public class A_BEARPlay : MonoBehaviour {
 	
 	void onTriggerBack() {
 		// Already leaving: a second load would queue behind the held one and stall.
-		if(@async != null) return;
+		if(async != null) return;
 		GameObject.Find("DarkObj").SendMessage("TurnDark");
 		// The Setting scene loads in the background but activates only after 2.1 seconds, leaving
 		// time for the fade to dark.
-		@async = Application.LoadLevelAsync("Setting");
-		@async.allowSceneActivation = false;
+		async = Application.LoadLevelAsync("Setting");
+		async.allowSceneActivation = false;
 		Invoke("LoadSetting",2.1f);
 		if(J_MENU_Control.isautoplay){
 			GameObject.Find("goPlaceHome").SendMessage("CloseSTopBtnAsyn");
@@ -322,7 +322,7 @@ public class A_BEARPlay : MonoBehaviour {
 	}
 	AsyncOperation async;
 	void LoadSetting(){
-		@async.allowSceneActivation = true;
+		async.allowSceneActivation = true;
 	}
 
 	void animPlaying(string nameEvent) {

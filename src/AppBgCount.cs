@@ -8,7 +8,7 @@ public class AppBgCount : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 	
 	// Update is called once per frame

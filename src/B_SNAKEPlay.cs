@@ -222,11 +222,11 @@ public class B_SNAKEPlay : MonoBehaviour {
 	
 	void onTriggerBack() {
 		// Already leaving: a second load would queue behind the held one and stall.
-		if(@async != null) return;
+		if(async != null) return;
 		GameObject.Find("DarkObj").SendMessage("TurnDark");
 		// Background load waits 2.1 seconds before activating, leaving time for the fade.
-		@async = Application.LoadLevelAsync("Setting");
-		@async.allowSceneActivation = false;
+		async = Application.LoadLevelAsync("Setting");
+		async.allowSceneActivation = false;
 		Invoke("LoadSetting",2.1f);
 		if(J_MENU_Control.isautoplay){
 			GameObject.Find("goPlaceHome").SendMessage("CloseSTopBtnAsyn");
@@ -236,7 +236,7 @@ public class B_SNAKEPlay : MonoBehaviour {
 	}
 	AsyncOperation async;
 	void LoadSetting(){
-		@async.allowSceneActivation = true;
+		async.allowSceneActivation = true;
 	}
 	
 	/// <summary>

@@ -74,7 +74,6 @@ public class F_RABBITAudio : MonoBehaviour {
 	/// Clearing the clip keeps the previous scene's sound from replaying.
 	/// </summary>
 	void onLoadNextScene () {
-		AudioClip acNull = null;
-		m_asRabbit.clip = acNull;
+		m_asRabbit.clip = null;
 	}
 }

@@ -61,7 +61,6 @@ public class G_SEALAudio : MonoBehaviour {
         gameObject.GetComponent<audioCommon>().sayGoodNight();
     }
 	void onLoadNextScene () {
-		AudioClip acNull = null;
-		m_asSeal.clip = acNull;
+		m_asSeal.clip = null;
 	}
 }

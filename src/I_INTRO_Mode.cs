@@ -18,9 +18,9 @@ public class I_INTRO_Mode : MonoBehaviour {
 			if(Application.loadedLevelName == "I_INTRO"){
 				// The normal variant comes from a prefab under Resources rather than an additive
 				// scene.
-				GameObject goRoot = GameObject.Instantiate(Resources.Load("Intro_Root_Normal")) as GameObject;
+				GameObject.Instantiate(Resources.Load("Intro_Root_Normal"));
 			}else{
-				GameObject goRoot = GameObject.Instantiate(Resources.Load("Setting_Root_Normal")) as GameObject;
+				GameObject.Instantiate(Resources.Load("Setting_Root_Normal"));
 			}
 		}
 	}

@@ -76,14 +76,14 @@ public class I_Intro_End : MonoBehaviour {
 		PlayEndingAudio();
 		// Darkening starts at 7 seconds and the ending scene loads at 9, so the screen is dark
 		// before the swap.
-		Invoke("LoadEdingScene",9);
+		Invoke("LoadEndingScene",9);
 		Invoke("ToDark",7f);
 	}
 	
 	void CancelLoadEnding(){
 		// The scene load and a pending ToDark are cancelled.
-		if(IsInvoking("LoadEdingScene")){
-			CancelInvoke("LoadEdingScene");	
+		if(IsInvoking("LoadEndingScene")){
+			CancelInvoke("LoadEndingScene");	
 		}
 		CancelInvoke("ToDark");
 	}
@@ -96,7 +96,7 @@ public class I_Intro_End : MonoBehaviour {
 		audio.Play();	
 	}
 	
-	void LoadEdingScene(){
+	void LoadEndingScene(){
 		// Snow particles are removed before the setting objects are destroyed.
 		if(J_MENU_Control.snowState == J_MENU_Control.Snow.Snowfall){
 			snowObj.SendMessage("Delete");

@@ -14,7 +14,6 @@ public class I_Intro_PanEvent : MonoBehaviour
     private int scenenum;
     public static bool Isendintro = false;
     public static bool first = false;
-    private static Dictionary<string,int> p;
     public static List<int> newnum = new List<int>();
 
 

@@ -158,11 +158,11 @@ public class I_Intro_SkipButton : MonoBehaviour
 		this.gameObject.collider.enabled = false;
 		
 		iTween.FadeTo(button,iTween.Hash("alpha",0,"time",1f,"easetype",
-            			 iTween.EaseType.linear,"oncomplete","DestrySelf","oncompletetarget",this.gameObject));
+            			 iTween.EaseType.linear,"oncomplete","DestroySelf","oncompletetarget",this.gameObject));
 		
     }
 	 
-	void DestrySelf()
+	void DestroySelf()
 	{
 		Destroy(gameObject);
 	}

@@ -132,9 +132,9 @@ public class M_MonkeyPlay : MonoBehaviour
                 // wave with a 0.5 floor. At t = 2.5 s the fraction is 0.25, giving 0.25 + 0.5 =
                 // 0.75; at t = 3 s it is 0.5, giving 0 + 0.5 = 0.5.
                 float fGlowSecond = 2.0f;
-                float fTimeGlowing = ((Time.time - m_tmGlowingStart));
-                float fRemain = (float)((fTimeGlowing) / fGlowSecond);
-                float fGlowPercent = (float)(fRemain - Mathf.Floor(fRemain));
+                float fTimeGlowing = Time.time - m_tmGlowingStart;
+                float fRemain = fTimeGlowing / fGlowSecond;
+                float fGlowPercent = fRemain - Mathf.Floor(fRemain);
                 if (fTimeGlowing < fGlowSecond)
                 {
                     oldColorTintColor.a = fGlowPercent;

@@ -33,7 +33,7 @@ public class PopUpBG : MonoBehaviour
         }
 
         // Runs after the saved count is read, so the increment continues from the stored value.
-        LoadNewAmimalPop();
+        LoadNewAnimalPop();
 
     }
 
@@ -44,7 +44,7 @@ public class PopUpBG : MonoBehaviour
     }
 
     //LoadNewAnimalPop
-    void LoadNewAmimalPop()
+    void LoadNewAnimalPop()
     {
         //if it's purchased,return
         if (IAPPurchase.IsPurchased())

@@ -21,8 +21,8 @@ public class RR_ScreenState
 	
 	public static EScreenSize GetScreenSize () {
 		if( s_screenSize == EScreenSize.None ) {
-			float width = System.Convert.ToSingle( Screen.width  );
-			float height = System.Convert.ToSingle( Screen.height );
+			float width = Screen.width;
+			float height = Screen.height;
 			// Swapping makes width the longer side, so portrait and landscape give the same ratio,
 			// e.g. 768x1024 becomes 1024/768 = 1.333.
 			if( width < height ) {

@@ -12,7 +12,7 @@ public class backToMenu : MonoBehaviour
     void Start()
     {
         m_go4b3 = GameObject.Find("4:3");
-		float widthByHeight = (float)Screen.width / (float)Screen.height;
+		float widthByHeight = (float)Screen.width / Screen.height;
 		// Linear in aspect ratio: 4:3 (1.333) gives about (3.13, 0.31, 0), and 16:9 (1.778) gives
 		// about (-0.94, 0.12, 0).
 		m_go4b3.transform.localPosition = new Vector3(widthByHeight * (-9.14414f) + 15.3191f, widthByHeight * (-0.42793f) + 0.8804f, 0f);
